@@ -57,6 +57,8 @@ public class LevelManager : MonoBehaviour
 		if(!UserPrefs.QuestTutorial && UserPrefs.IsTutorialFinished )
 		{
 			QuestTutorial.SetActive(true);
+			UserPrefs.QuestTutorial = true;
+			UserPrefs.Save();
 		}
 
 		// Online play always hides the HUD and the quest tutorial.
@@ -77,7 +79,11 @@ public class LevelManager : MonoBehaviour
 	void ShowMenuTutorial()
 	{
 		if(!UserPrefs.isMenuTutorialFinished && UserPrefs.IsTutorialFinished && GameManager.currentMode == GameManager.GameMode.OFFLINE)
+		{
 			MenuTutorial.SetActive(true);
+			UserPrefs.isMenuTutorialFinished = true;
+			UserPrefs.Save();
+		}
 	}
 
 	// Update is called once per frame

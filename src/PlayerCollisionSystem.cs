@@ -137,6 +137,12 @@ public class PlayerCollisionSystem : Photon.MonoBehaviour {
 
 			}
 
+			// An animal in reach becomes the attack target; ExitCollision clears it.
+			if (other.gameObject.tag == "Enemy" || other.gameObject.tag == "EnemyBoss") {
+				canAttack = true;
+				TargetObject = other.gameObject;
+			}
+
 			if (other.gameObject.tag == "Meat") {
 
 				SingletonForScripts<UIReferenceManager>.Instance.ShowButton("Eat");

@@ -97,31 +97,37 @@ public class PlayerStatsSystem : Photon.MonoBehaviour {
 	{
 		// Only hunger reaching zero kills; thirst does not.
 		if (CurrentHunger <= 0f)
-		{
-			Controller Lion = GetComponent<Controller>();
-			Lion.IsDeath = true;
-			// The tag becomes "deadPlayer" before the PlayerPartner check below, so that check
-			// never matches.
-			gameObject.tag = "deadPlayer";
-			Lion.PlayAnimation ("Death");
-			PlayerStatsHandler.setHealth(0f,Lion.Health);
-			Lion.setOtherLeader();
-			
-			if(gameObject.tag == "PlayerPartner")
-			{
-				GetComponent<NavMeshAgent>().enabled = false;
-				GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().enabled = false;
-				gameObject.tag = "Untagged";
-			}
+			Die();
+	}
 
-			// A revive offer appears once no "PlayerPartner" remains.
-			if(GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1)
-			{
-				if(GameManager.currentMode == GameManager.GameMode.SINGLEPLAYER)
-					Instantiate(Resources.Load("UI/Revive"));
-				else
-					Instantiate(Resources.Load("UI/ReviveOnline"));
-			}
+	/// <summary>
+	/// The wolf dies, of hunger or of its wounds (Controller.gethit).
+	/// </summary>
+	public void Die()
+	{
+		Controller Lion = GetComponent<Controller>();
+		Lion.IsDeath = true;
+		// The PlayerPartner check comes before the retag, so only the controlled wolf becomes
+		// "deadPlayer".
+		if(gameObject.tag == "PlayerPartner")
+		{
+			GetComponent<NavMeshAgent>().enabled = false;
+			GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().enabled = false;
+			gameObject.tag = "Untagged";
+		}
+		else
+			gameObject.tag = "deadPlayer";
+		Lion.PlayAnimation ("Death");
+		PlayerStatsHandler.setHealth(0f,Lion.Health);
+		Lion.setOtherLeader();
+
+		// A revive offer appears once no "PlayerPartner" remains.
+		if(GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1)
+		{
+			if(GameManager.currentMode == GameManager.GameMode.SINGLEPLAYER)
+				Instantiate(Resources.Load("UI/Revive"));
+			else
+				Instantiate(Resources.Load("UI/ReviveOnline"));
 		}
 	}
 

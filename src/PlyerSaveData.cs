@@ -196,8 +196,7 @@ public class PlyerSaveData : MonoBehaviour
 		count = PlayerRecord.Count;
 		RecordString = ID +"|"+ Name +"|"+ Gender +"|"+ StartPosition.ToString () +"|"+ tintColor;
 		
-		// Keys are assumed to run "1" to Count; an entry beyond Count after a removal is never
-		// checked.
+		// Keys run "1" to Count, since RemoveUnit leaves no gap.
 		for(int i = 0 ; i < count ; i++)
 		{
 			if(PlayerRecord[(string.Empty + (i+1))] != null && (PlayerRecord[(string.Empty + (i+1))]).ToString().Split('|')[0].Contains(ID))
@@ -221,8 +220,7 @@ public class PlyerSaveData : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Removal leaves a gap in the keys, so the next SaveUnit can reuse Count + 1 and overwrite the
-	/// last entry. Loops skip null entries because of such gaps.
+	/// The entries after the removed one move down one key, so the keys stay "1" to Count.
 	/// </summary>
 	public void RemoveUnit(string ID)
 	{
@@ -235,6 +233,11 @@ public class PlyerSaveData : MonoBehaviour
 				Debug.Log ("This id is there : "+ ID);
 				
 				PlayerRecord.Remove((i+1).ToString());
+				for(int j = i + 1 ; j < count ; j++)
+				{
+					PlayerRecord[j.ToString()] = PlayerRecord[(j+1).ToString()];
+					PlayerRecord.Remove((j+1).ToString());
+				}
 				
 				SaveRecord ();
 				return;

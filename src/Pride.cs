@@ -22,6 +22,22 @@ public class Pride : MonoBehaviour {
 	}
 	
 	void SetData(){
+        // One Clan row a member of the pride, the controlled wolf first; rows with no member hide.
+        LoadPrideData.SetPride();
+        int member = 0;
+        for (int i = 0; i < Clan.transform.childCount; i++)
+        {
+            PrideStats row = Clan.transform.GetChild(i).GetComponent<PrideStats>();
+            if (!row)
+                continue;
+            row.gameObject.SetActive(member < LoadPrideData.Pride.Count);
+            if (member < LoadPrideData.Pride.Count)
+            {
+                row.StatsOf = LoadPrideData.Pride[member].GetComponent<PlayerStatsSystem>();
+                row.GetUpdateData();
+            }
+            member++;
+        }
     }
 
 

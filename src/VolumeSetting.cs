@@ -101,8 +101,8 @@ public class VolumeSetting : MonoBehaviour
 				}
 			}else if(CurrentVolume >= MaxVolume){
 				CurrentVolume =  MaxVolume;
-				// Lights index MaxVolume, so the row needs MaxVolume + 1 bars.
-				AllBars[CurrentVolume].alpha = 1.0f;
+				// The last of the MaxVolume bars stays lit.
+				AllBars[CurrentVolume - 1].alpha = 1.0f;
 			}
 			GetVolume ();
 		}
@@ -115,10 +115,9 @@ public class VolumeSetting : MonoBehaviour
 		SingletonForScripts<SoundManager>.Instance.playGameEffectSound("Click");
 		
 		if(CurrentVolume > 0){
-			// Hides the bar at the current count before decrementing, so index CurrentVolume must
-			// exist.
-			AllBars[CurrentVolume].alpha = 0.0f;
+			// Decrements first, so the bar hidden is the last one lit.
 			CurrentVolume--;
+			AllBars[CurrentVolume].alpha = 0.0f;
 		}else if(CurrentVolume <= 0){
 			CurrentVolume =  0;
 			AllBars[CurrentVolume].alpha = 0.0f;
@@ -130,7 +129,7 @@ public class VolumeSetting : MonoBehaviour
     {
         if(!Evolve)
         {
-            UserPrefs.GameVolume = CurrentVolume;
+            setAndSave();
         }
         
         // Example: 9 of 19 bars gives about 0.47; CurrentVolume equal to MaxVolume gives 1.

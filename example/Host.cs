@@ -1,0 +1,136 @@
+// The host: it does the engine's part that the stand-in leaves out. It loads the scenes, runs the
+// frames and takes a player's actions as typed commands, one a line.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Host
+{
+	public static void Main()
+	{
+		Scenes.Register();
+		Start();
+		string line;
+		while ((line = Console.ReadLine()) != null && Execute(line)) { }
+	}
+
+	/// <summary>Opens the main menu scene.</summary>
+	public static void Start()
+	{
+		SceneManager.LoadScene(0);
+		EngineLoop.Frame();
+	}
+
+	/// <summary>Runs one command; false once the player quits.</summary>
+	public static bool Execute(string line)
+	{
+		string[] word = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		if (word.Length == 0)
+			return true;
+		Console.WriteLine("> " + line.Trim());
+		string rest = line.Trim().Substring(word[0].Length).Trim();
+		switch (word[0])
+		{
+		case "quit":
+			return false;
+		case "look":
+			Look();
+			return true;
+		case "wait":
+			float seconds;
+			if (word.Length < 2 || !float.TryParse(word[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+				break;
+			for (int i = 0; i < Mathf.RoundToInt(seconds / EngineLoop.FrameTime); i++)
+				EngineLoop.Frame();
+			return true;
+		case "key":
+			if (rest != "escape")
+				break;
+			Input.PressKey(KeyCode.Escape);
+			EngineLoop.Frame();
+			return true;
+		case "click":
+			Button button = Shown<Button>(rest).FirstOrDefault(b => b.interactable);
+			if (button == null)
+				return Missing("button", rest);
+			button.onClick.Invoke();
+			EngineLoop.Frame();
+			return true;
+		case "type":
+			if (word.Length < 3)
+				break;
+			InputField field = Shown<InputField>(word[1]).FirstOrDefault(f => f.interactable);
+			if (field == null)
+				return Missing("input field", word[1]);
+			field.text = word[2];
+			field.onEndEdit.Invoke(word[2]);
+			EngineLoop.Frame();
+			return true;
+		case "goto":
+			GameObject place = GameObject.Find(rest);
+			GameObject wolf = GameObject.FindWithTag("Player");
+			if (place == null || wolf == null)
+				return Missing("place", rest);
+			wolf.transform.position = place.transform.position;
+			EngineLoop.Frame();
+			return true;
+		case "send":
+			string[] part = rest.Split(' ');
+			GameObject target = part.Length > 1 ? GameObject.Find(part[0]) : null;
+			if (target == null)
+				return Missing("object", part[0]);
+			if (part.Length > 2)
+				target.SendMessage(part[1], part[2]);
+			else
+				target.SendMessage(part[1]);
+			EngineLoop.Frame();
+			return true;
+		}
+		Console.WriteLine("Unknown command: " + line.Trim());
+		return true;
+	}
+
+	static bool Missing(string what, string name)
+	{
+		Console.WriteLine("No " + what + " named " + name + " here");
+		return true;
+	}
+
+	/// <summary>The active components of that object name; "Name#2" is the second one shown.</summary>
+	static T[] Shown<T>(string name) where T : Component
+	{
+		int index = 1;
+		int hash = name.LastIndexOf('#');
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index))
+			name = name.Substring(0, hash);
+		T[] found = UnityEngine.Object.FindObjectsOfType<T>().Where(c => c.name == name).ToArray();
+		return found.Skip(index - 1).ToArray();
+	}
+
+	/// <summary>Prints the screen: popups and panels, texts, buttons and bars.</summary>
+	public static void Look()
+	{
+		GameObject[] shown = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).ToArray();
+		Console.WriteLine("Popups: " + string.Join(", ", GameObject.FindGameObjectsWithTag("PopUp").Select(p => p.name)));
+		Console.WriteLine("Panels: " + string.Join(", ", shown.Where(o => o.name.EndsWith("Panel") && !o.GetComponent<Button>()).Select(o => o.name)));
+		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+		{
+			if (text.text.Length > 0)
+				Console.WriteLine("Text " + text.name + ": " + text.text.Replace("\n", " / "));
+		}
+		Console.WriteLine("Buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Button>().Select(b => b.name + (b.interactable ? "" : " (locked)"))));
+		foreach (Image image in UnityEngine.Object.FindObjectsOfType<Image>())
+		{
+			if (image.name.EndsWith("Bar"))
+				Console.WriteLine("Bar " + image.name + ": " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+		}
+		foreach (VolumeSetting bars in UnityEngine.Object.FindObjectsOfType<VolumeSetting>())
+		{
+			CanvasGroup[] all = bars.FillBar.GetComponentsInChildren<CanvasGroup>();
+			Console.WriteLine("Bars " + bars.name + ": " + all.Count(b => b.alpha > 0.5f) + "/" + all.Length);
+		}
+	}
+}
