@@ -56,8 +56,7 @@ public static class Host
 			Button button = Shown<Button>(rest).FirstOrDefault(b => b.interactable);
 			if (button == null)
 				return Missing("button", rest);
-			button.onClick.Invoke();
-			EngineLoop.Frame();
+			EngineLoop.Frame(() => button.onClick.Invoke());
 			return true;
 		case "type":
 			if (word.Length < 3)
@@ -65,28 +64,25 @@ public static class Host
 			InputField field = Shown<InputField>(word[1]).FirstOrDefault(f => f.interactable);
 			if (field == null)
 				return Missing("input field", word[1]);
-			field.text = word[2];
-			field.onEndEdit.Invoke(word[2]);
-			EngineLoop.Frame();
+			EngineLoop.Frame(() =>
+			{
+				field.text = word[2];
+				field.onEndEdit.Invoke(word[2]);
+			});
 			return true;
 		case "goto":
 			GameObject place = GameObject.Find(rest);
 			GameObject wolf = GameObject.FindWithTag("Player");
 			if (place == null || wolf == null)
 				return Missing("place", rest);
-			wolf.transform.position = place.transform.position;
-			EngineLoop.Frame();
+			EngineLoop.Frame(() => wolf.transform.position = place.transform.position);
 			return true;
 		case "send":
 			string[] part = rest.Split(' ');
 			GameObject target = part.Length > 1 ? GameObject.Find(part[0]) : null;
 			if (target == null)
 				return Missing("object", part[0]);
-			if (part.Length > 2)
-				target.SendMessage(part[1], part[2]);
-			else
-				target.SendMessage(part[1]);
-			EngineLoop.Frame();
+			EngineLoop.Frame(() => target.SendMessage(part[1], part.Length > 2 ? part[2] : null));
 			return true;
 		}
 		Console.WriteLine("Unknown command: " + line.Trim());
@@ -121,7 +117,7 @@ public static class Host
 			if (text.text.Length > 0)
 				Console.WriteLine("Text " + text.name + ": " + text.text.Replace("\n", " / "));
 		}
-		Console.WriteLine("Buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Button>().Select(b => b.name + (b.interactable ? "" : " (locked)"))));
+		Console.WriteLine("Buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Button>().Select(b => b.name + (b.interactable ? "" : " (locked)") + (b.transform.FindChild("Indication") && b.transform.FindChild("Indication").gameObject.activeSelf ? " (indicated)" : ""))));
 		foreach (Image image in UnityEngine.Object.FindObjectsOfType<Image>())
 		{
 			if (image.name.EndsWith("Bar"))

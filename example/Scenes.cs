@@ -13,7 +13,7 @@ public static class Scenes
 {
 	// The animals of the world: name, health, health packs, damage, and where their area lies.
 	static readonly string[] AnimalNames = { "Deer", "Rabbit", "Buffalo", "Wolf" };
-	static readonly float[] AnimalHealth = { 20, 10, 40, 30 };
+	static readonly float[] AnimalHealth = { 18, 8, 38, 28 };
 	static readonly int[] AnimalPacks = { 0, 0, 1, 1 };
 	static readonly int[] AnimalDamage = { 5, 2, 10, 8 };
 

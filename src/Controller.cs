@@ -40,6 +40,13 @@ public class Controller : Animal
 			setPartnerOrPlayer(gameObject.CompareTag("Player"));
 	}
 
+	void Start()
+	{
+		// The wolf's HUD panel shows its health from the start.
+		if (stats && stats.PlayerStatsHandler)
+			stats.PlayerStatsHandler.setHealth(getHealth(), Health);
+	}
+
 	void FixedUpdate()
 	{
 		if (!isActive || IsDeath)

@@ -31,9 +31,10 @@ namespace UnityEngine {
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static long invokeOrder;
 
-		// One frame: fixed step (triggers, FixedUpdate) unless time is frozen, Start, Update, due invokes
-		// and coroutines, LateUpdate, the destroy queue, then a scene load asked for during the frame.
-		public static void Frame() {
+		// One frame: fixed step (triggers, FixedUpdate) unless time is frozen, Start, Update, the host's
+		// input (a player's touch, handled as the UI handles it in Update), due invokes and coroutines,
+		// LateUpdate, the destroy queue, then a scene load asked for during the frame.
+		public static void Frame(Action input = null) {
 			busy = true;
 			try {
 				frame++;
@@ -48,6 +49,7 @@ namespace UnityEngine {
 				}
 				RunStarts();
 				Broadcast("Update");
+				if (input != null) Guard(input);
 				RunInvokes();
 				RunCoroutines();
 				Broadcast("LateUpdate");
