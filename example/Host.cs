@@ -1,6 +1,7 @@
 // The host: it does the engine's part that the stand-in leaves out. It loads the scenes, runs the
 // frames and takes a player's actions as typed commands, one a line.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -76,6 +77,7 @@ public static class Host
 			if (place == null || wolf == null)
 				return Missing("place", rest);
 			EngineLoop.Frame(() => wolf.transform.position = place.transform.position);
+			EngineLoop.Frame();
 			return true;
 		case "send":
 			string[] part = rest.Split(' ');
@@ -102,28 +104,54 @@ public static class Host
 		int hash = name.LastIndexOf('#');
 		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index))
 			name = name.Substring(0, hash);
-		T[] found = UnityEngine.Object.FindObjectsOfType<T>().Where(c => c.name == name).ToArray();
-		return found.Skip(index - 1).ToArray();
+		return Screen().Where(o => o.name == name).Select(o => o.GetComponent<T>()).Where(c => c).Skip(index - 1).ToArray();
+	}
+
+	/// <summary>The shown objects in the order of the scene's hierarchy, as the screen lays them out.</summary>
+	static List<GameObject> Screen()
+	{
+		List<GameObject> shown = new List<GameObject>();
+		foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
+			Collect(root, shown);
+		return shown;
+	}
+
+	static void Collect(Transform transform, List<GameObject> shown)
+	{
+		shown.Add(transform.gameObject);
+		for (int i = 0; i < transform.childCount; i++)
+		{
+			if (transform.GetChild(i).gameObject.activeSelf)
+				Collect(transform.GetChild(i), shown);
+		}
+	}
+
+	static string Describe(Button button)
+	{
+		Transform indication = button.transform.FindChild("Indication");
+		Sprite sprite = button.GetComponent<Image>().sprite;
+		return button.name + (button.interactable ? "" : " (locked)") + (indication && indication.gameObject.activeSelf ? " (indicated)" : "")
+			+ (sprite != null && sprite.name.EndsWith(" On") ? " (selected)" : "");
 	}
 
 	/// <summary>Prints the screen: popups and panels, texts, buttons and bars.</summary>
 	public static void Look()
 	{
-		GameObject[] shown = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).ToArray();
+		List<GameObject> shown = Screen();
 		Console.WriteLine("Popups: " + string.Join(", ", GameObject.FindGameObjectsWithTag("PopUp").Select(p => p.name)));
 		Console.WriteLine("Panels: " + string.Join(", ", shown.Where(o => o.name.EndsWith("Panel") && !o.GetComponent<Button>()).Select(o => o.name)));
-		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+		foreach (Text text in shown.Select(o => o.GetComponent<Text>()).Where(t => t))
 		{
 			if (text.text.Length > 0)
 				Console.WriteLine("Text " + text.name + ": " + text.text.Replace("\n", " / "));
 		}
-		Console.WriteLine("Buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Button>().Select(b => b.name + (b.interactable ? "" : " (locked)") + (b.transform.FindChild("Indication") && b.transform.FindChild("Indication").gameObject.activeSelf ? " (indicated)" : ""))));
-		foreach (Image image in UnityEngine.Object.FindObjectsOfType<Image>())
+		Console.WriteLine("Buttons: " + string.Join(", ", shown.Select(o => o.GetComponent<Button>()).Where(b => b).Select(b => Describe(b))));
+		foreach (Image image in shown.Select(o => o.GetComponent<Image>()).Where(i => i))
 		{
 			if (image.name.EndsWith("Bar"))
 				Console.WriteLine("Bar " + image.name + ": " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
 		}
-		foreach (VolumeSetting bars in UnityEngine.Object.FindObjectsOfType<VolumeSetting>())
+		foreach (VolumeSetting bars in shown.Select(o => o.GetComponent<VolumeSetting>()).Where(v => v))
 		{
 			CanvasGroup[] all = bars.FillBar.GetComponentsInChildren<CanvasGroup>();
 			Console.WriteLine("Bars " + bars.name + ": " + all.Count(b => b.alpha > 0.5f) + "/" + all.Length);

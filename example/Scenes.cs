@@ -12,10 +12,10 @@ using UnityStandardAssets.Utility;
 public static class Scenes
 {
 	// The animals of the world: name, health, health packs, damage, and where their area lies.
-	static readonly string[] AnimalNames = { "Deer", "Rabbit", "Buffalo", "Wolf" };
-	static readonly float[] AnimalHealth = { 18, 8, 38, 28 };
-	static readonly int[] AnimalPacks = { 0, 0, 1, 1 };
-	static readonly int[] AnimalDamage = { 5, 2, 10, 8 };
+	static readonly string[] AnimalNames = { "Deer", "Rabbit", "Buffalo", "Wolf", "SheWolf" };
+	static readonly float[] AnimalHealth = { 18, 8, 38, 28, 28 };
+	static readonly int[] AnimalPacks = { 0, 0, 1, 1, 1 };
+	static readonly int[] AnimalDamage = { 5, 2, 10, 8, 8 };
 
 	// Scene objects are made inactive and switched on in the order made once the scene is whole,
 	// so that each Awake finds its references set, as a loaded scene's do.
@@ -280,7 +280,9 @@ public static class Scenes
 		save.tutorialAnimals = tutorialAnimals;
 		quests.QuestButton = questButton.gameObject;
 
-		Root("UniStorm", "UniStorm").AddComponent<UniStormMobileWeatherSystem_C>().StartHour = 17;
+		UniStormMobileWeatherSystem_C weather = Root("UniStorm", "UniStorm").AddComponent<UniStormMobileWeatherSystem_C>();
+		weather.StartHour = 17;
+		weather.SecondsPerHour = 30;
 
 		GameObject tutorialObject = Root("TutorialManager", "TutorialManager");
 		TutorialManager tutorial = tutorialObject.AddComponent<TutorialManager>();
@@ -394,7 +396,7 @@ public static class Scenes
 		storage.HungerBar = Img(menu.Storage, "StorageHungerBar");
 		storage.StorageBar = Bars(menu.Storage, "Storage", true);
 		storage.StorageBar.Food = true;
-		storage.storageBarText = Txt(menu.Storage, "StorageText");
+		storage.storageBarText = Txt(menu.Storage, "StorageAmount");
 		Btn(menu.Storage, "Refill", storage, "StorageActions", "Refill");
 		Btn(menu.Storage, "FeedPack", storage, "StorageActions", "Eat");
 		Btn(menu.Storage, "FreeGems", storage, "StorageActions", "FreeGems");
@@ -458,17 +460,23 @@ public static class Scenes
 		charactor.WalkAreaName = name + "Area";
 		charactor.HitEffect = Make("HitEffect", animal, null, false);
 		charactor.HitEffect.AddComponent<DeactiveWithTime>().time = 1;
-		// The wild wolf is a wolf too: defeated, it can join the pack.
-		if (name == "Wolf")
-			animal.AddComponent<Controller>().IsEnemy = true;
+		// The wild wolves are wolves too: defeated, they can join the pack.
+		if (name.Contains("Wolf"))
+		{
+			Controller wolf = animal.AddComponent<Controller>();
+			wolf.IsEnemy = true;
+			wolf.isFemale = name == "SheWolf";
+		}
 	}
 
-	static GameObject Popup(string path, string message, params string[] buttons)
+	// A popup; value: it shows PopUp's figure (Xp).
+	static GameObject Popup(string path, string message, bool value, params string[] buttons)
 	{
 		GameObject popup = Prefab(path, "PopUp");
 		PopUp script = popup.AddComponent<PopUp>();
 		Txt(popup, "Message", message);
-		script.Xp = Txt(popup, "Value");
+		if (value)
+			script.Xp = Txt(popup, "Value");
 		foreach (string id in buttons)
 			Btn(popup, id, script, "OnButtonPress", id);
 		return popup;
@@ -543,17 +551,17 @@ public static class Scenes
 		kid.Status = Txt(newKid, "KidStatus");
 		Btn(newKid, "ViewCub", kid, "ViewCub");
 
-		Popup("UI/Buy", "Buy a special attack", "Buy", "BuyCancel").GetComponent<PopUp>().Gem = Make("Gem", Resources.Load("UI/Buy") as GameObject, null, false);
-		Popup("UI/ShortOfCoins", "You do not have enough gems", "BuyGems", "OK");
-		Popup("UI/LevelUp", "Level up!", "LevelUpCancel").GetComponent<PopUp>().CurrentLevel = Txt(Resources.Load("UI/LevelUp") as GameObject, "Level");
-		Popup("UI/Enjoying", "Enjoying the game?", "Yes", "No");
-		Popup("UI/RateUs", "Rate us", "Review", "Later");
-		Popup("UI/Quit", "Leave the game?", "StartOver", "Exit", "Cancle");
-		Popup("UI/Revive", "Your pack is gone", "WatchVideo", "StartOver", "Exit").GetComponent<PopUp>().revive = true;
-		Popup("UI/ReviveOnline", "You died: revive for gems?", "WatchVideo", "Exit").GetComponent<PopUp>().revive = true;
-		Popup("UI/Unlocked Successfully", "Unlocked!", "BuyCancel");
-		Popup("UI/Quest Complete", "Quest complete! XP", "LevelUpCancel").GetComponent<PopUp>().XpPopUp = true;
-		Popup("UI/PlayerIsHungry", "Your wolf is hungry. Eat from the storage?", "HungryYes", "No");
+		Popup("UI/Buy", "Buy a special attack", true, "Buy", "BuyCancel").GetComponent<PopUp>().Gem = Make("Gem", Resources.Load("UI/Buy") as GameObject, null, false);
+		Popup("UI/ShortOfCoins", "You do not have enough gems", false, "BuyGems", "OK");
+		Popup("UI/LevelUp", "Level up!", false, "LevelUpCancel").GetComponent<PopUp>().CurrentLevel = Txt(Resources.Load("UI/LevelUp") as GameObject, "Level");
+		Popup("UI/Enjoying", "Enjoying the game?", false, "Yes", "No");
+		Popup("UI/RateUs", "Rate us", false, "Review", "Later");
+		Popup("UI/Quit", "Leave the game?", false, "StartOver", "Exit", "Cancle");
+		Popup("UI/Revive", "Your pack is gone", false, "WatchVideo", "StartOver", "Exit").GetComponent<PopUp>().revive = true;
+		Popup("UI/ReviveOnline", "You died: revive for gems?", false, "WatchVideo", "Exit").GetComponent<PopUp>().revive = true;
+		Popup("UI/Unlocked Successfully", "Unlocked!", false, "BuyCancel");
+		Popup("UI/Quest Complete", "Quest complete! XP", true, "LevelUpCancel").GetComponent<PopUp>().XpPopUp = true;
+		Popup("UI/PlayerIsHungry", "Your wolf is hungry. Eat from the storage?", false, "HungryYes", "No");
 
 		Prefab("Effects/LevelUpEffect").AddComponent<DestroyWithTime>().time = 2;
 		GameObject blood = Prefab("Effects/bloodSpread");
