@@ -140,6 +140,7 @@ public static class Host
 		List<GameObject> shown = Screen();
 		Console.WriteLine("Popups: " + string.Join(", ", GameObject.FindGameObjectsWithTag("PopUp").Select(p => p.name)));
 		Console.WriteLine("Panels: " + string.Join(", ", shown.Where(o => o.name.EndsWith("Panel") && !o.GetComponent<Button>()).Select(o => o.name)));
+		Console.WriteLine("Effects: " + string.Join(", ", shown.Where(o => o.transform.parent && o.transform.parent.GetComponent<EffectReferance>()).Select(o => o.name)));
 		foreach (Text text in shown.Select(o => o.GetComponent<Text>()).Where(t => t))
 		{
 			if (text.text.Length > 0)

@@ -29,8 +29,10 @@ public class GameManager : MonoBehaviour
 		currentState = state;
 	}
 
+	/// <summary>A level starts unpaused, whatever popup paused the one left.</summary>
 	public void LoadLevel(int index)
 	{
+		Time.timeScale = 1f;
 		SceneManager.LoadScene(index);
 	}
 
