@@ -28,7 +28,8 @@ namespace UnityEngine {
 			return colliders.FindAll(c => c.Live && Vector3.Distance(c.transform.position, position) <= radius + c.size).ToArray();
 		}
 
-		// One fixed step: pairs examined in creation order; Enter, Stay, Exit go to both objects.
+		// One fixed step: pairs examined in creation order; Exits go first (what a body left, it left
+		// before it came to the next), then Enter and Stay, each to both objects.
 		internal static void Step() {
 			colliders.RemoveAll(c => c.destroyed);
 			var live = colliders.FindAll(c => c.Live);
@@ -48,10 +49,12 @@ namespace UnityEngine {
 				}
 			}
 			touching = now;
-			foreach (var (message, a, b) in events) {
-				Deliver(a.go, message, b);
-				Deliver(b.go, message, a);
-			}
+			foreach (bool exits in new[] { true, false })
+				foreach (var (message, a, b) in events) {
+					if ((message == "OnTriggerExit") != exits) continue;
+					Deliver(a.go, message, b);
+					Deliver(b.go, message, a);
+				}
 		}
 
 		// Every MonoBehaviour of the object gets the message, disabled ones too.
