@@ -359,10 +359,13 @@ public class Charactor : Animal
 		// Eating meat does not start the despawn timer or spawn a replacement.
 		if(gameObject.tag != "Meat")
 		{
+		// One respawn a carcass: only its first bite (or storing) asks for it.
+		bool first = !DeathTimerStarted;
 		startTime = Time.time;
 		DeathTimerStarted = true;
 		// This is sent to the master client only, so a single scene object is spawned no matter
 		// who ate.
+		if(first)
 		photonview.RPC("ReInstantiateObjectRpc",PhotonTargets.MasterClient);
 		}
 	}
@@ -419,9 +422,11 @@ public class Charactor : Animal
 	public void CallStoreObjectRpc()
 	{
 		Debug.Log("CallStoreObjectRpc:"+gameObject.name);
+		bool first = !DeathTimerStarted;
 		startTime = Time.time;
 		DeathTimerStarted = true;
 		photonview.RPC("StoreObject",PhotonTargets.All);
+		if(first)
 		photonview.RPC("ReInstantiateObjectRpc",PhotonTargets.MasterClient);
 	}
 

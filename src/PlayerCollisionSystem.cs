@@ -102,6 +102,8 @@ public class PlayerCollisionSystem : Photon.MonoBehaviour {
                 }
 
 				if (!UserPrefs.IsTutorialFinished && UserPrefs.CurrentTutorialNumber == 6 && GameManager.currentMode == GameManager.GameMode.OFFLINE) {
+					// The tutorial's sleep step needs the button, as its eat step does.
+					SingletonForScripts<UIReferenceManager>.Instance.ShowButton("Sleep");
 					SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance ("Sleep").transform.GetChild (0).gameObject.SetActive ((true));
 				}
 

@@ -121,8 +121,9 @@ public class PlayerStatsSystem : Photon.MonoBehaviour {
 		PlayerStatsHandler.setHealth(0f,Lion.Health);
 		Lion.setOtherLeader();
 
-		// A revive offer appears once no "PlayerPartner" remains.
-		if(GameObject.FindGameObjectsWithTag("PlayerPartner").Length < 1)
+		// A revive offer appears once the controlled wolf dies with no living partner to take
+		// over (setOtherLeader leaves it active then); a partner's death waits for its countdown.
+		if(Lion.isActive)
 		{
 			if(GameManager.currentMode == GameManager.GameMode.SINGLEPLAYER)
 				Instantiate(Resources.Load("UI/Revive"));

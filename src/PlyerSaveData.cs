@@ -27,6 +27,9 @@ public class PlyerSaveData : MonoBehaviour
 	/// Controller, so that first write is lost.
 	/// </summary>
 	private Controller tempClass = new Controller();
+
+	// Set by LoadRecord, which spawns a cub for each saved kid, the current cub among them.
+	private bool kidsLoaded;
 	#endregion
 	
 	#region Awake and Start
@@ -102,7 +105,7 @@ public class PlyerSaveData : MonoBehaviour
 			//Spawn cub
 			if (UserPrefs.CurrentLevel >= 6 && UserPrefs.hasCub && !UserPrefs.isGrownCubUp) {
 				ActiveCubAsPartner ();				
-			} else {
+			} else if (!kidsLoaded) {
 				ActiveCub ();
 			}
 			SingletonForScripts<QualitySetting>.Instance.Start ();
@@ -341,6 +344,7 @@ public class PlyerSaveData : MonoBehaviour
 			else
 				Instantiate(Resources.Load("WolfPrefabsRagdoll/Cub"),GameObject.Find("Cub Area").transform.position +new Vector3(Random.Range(5,15),0f,0f),Quaternion.identity);
 		}
+		kidsLoaded = true;
 	}
 	
 	/// <summary>

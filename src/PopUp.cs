@@ -112,14 +112,21 @@ public class PopUp : MonoBehaviour {
 			Time.timeScale = 1f;
 			break;
 
-		// Unlike the other closes, Later and OK leave timeScale unchanged.
 		case "Later":
 			Destroy(gameObject);
 			SingletonForScripts<UIReferenceManager>.Instance.ShowHud();
+			Time.timeScale = 1f;
 			break;
 
+		// OK goes back to what is under it: the menu or another popup stays as it is, the game
+		// resumes.
 		case "OK":
 			Destroy(gameObject);
+			if (!SingletonForScripts<UIReferenceManager>.Instance.MainMenuReferance.activeSelf && GameObject.FindGameObjectsWithTag("PopUp").Length == 1)
+			{
+				SingletonForScripts<UIReferenceManager>.Instance.ShowHud();
+				Time.timeScale = 1f;
+			}
 			break;
 		case "Okay":
 			gameObject.SetActive(false);

@@ -389,6 +389,8 @@ public class QuestManager : SingletonForScripts<QuestManager>
 					
 					break;
 				}
+				// Progress is written too, so that it survives a restart.
+				SaveString();
 				break;
 				
 				
@@ -419,6 +421,8 @@ public class QuestManager : SingletonForScripts<QuestManager>
 					}
 					break;
 				}
+				// Progress is written too, so that it survives a restart.
+				SaveString();
 				break;
 			}
 		}
@@ -427,6 +431,7 @@ public class QuestManager : SingletonForScripts<QuestManager>
 
 	public void TaskQuestCheck(string name)
 	{
+		bool progress = false;
 		foreach (Task s in TaskObj)
 		{
 			// Unlike the other checks, a match that does not complete keeps looping, so every task
@@ -434,6 +439,7 @@ public class QuestManager : SingletonForScripts<QuestManager>
 			if (s.Name.Contains(name))
 			{
 				s.Number--;
+				progress = true;
 				if (s.Number <= 0 && !s.isQuestCompleted)
 				{
 					UserPrefs.Gems += 1;
@@ -441,6 +447,7 @@ public class QuestManager : SingletonForScripts<QuestManager>
 					
 					
 					SaveString();
+					progress = false;
 					
 					if (elapsedTime > elapsedValue)
 					{
@@ -452,6 +459,9 @@ public class QuestManager : SingletonForScripts<QuestManager>
 
 			}
 		}
+		// Progress is written too, so that it survives a restart.
+		if (progress)
+			SaveString();
 	}
 	
 	/// <summary>

@@ -48,4 +48,47 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
+
+	protected static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+	protected static PlayerStatsSystem Stats { get { return Player.GetComponent<PlayerStatsSystem>(); } }
+
+	/// <summary>The buttons `look` shows.</summary>
+	protected string[] Buttons()
+	{
+		string line = Array.Find(Run("look").Split('\n'), l => l.StartsWith("Buttons: "));
+		return line.Substring(9).Split(", ");
+	}
+
+	/// <summary>The full offline world: the tutorial done, the HUD up; setup runs on the save first.</summary>
+	protected void StartWorld(Action setup = null)
+	{
+		UserPrefs.IsTutorialFinished = true;
+		setup?.Invoke();
+		UserPrefs.Save();
+		Run("click Offline", "wait 1.5");
+	}
+
+	/// <summary>Saves what setup changes, leaves by the back key's Quit popup and comes back offline.</summary>
+	protected void Restart(Action setup = null)
+	{
+		setup?.Invoke();
+		UserPrefs.Save();
+		Run("key escape", "wait 0.1", "click Exit", "click Offline", "wait 1.5");
+	}
+
+	/// <summary>What a restart reads: the save file, loaded again.</summary>
+	protected static void Reload()
+	{
+		PlayerPrefs.Reload();
+		UserPrefs.Load();
+	}
+
+	protected string Hit(int times)
+	{
+		string shown = "";
+		for (int i = 0; i < times; i++)
+			shown += Run("click Attack", "wait 1.1");
+		return shown;
+	}
 }
