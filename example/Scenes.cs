@@ -344,6 +344,14 @@ public static class Scenes
 
 		menu.Map = Panel(menuObject, "MapPanel", "The map of the valley");
 		menu.Customization = Panel(menuObject, "CustomizationPanel", "Your wolf");
+		// A pride panel: it binds to the controlled wolf when first shown; its health is only kept
+		// off the forced-empty top bar.
+		PlayerHealthSystem colours = Make("Colours", menu.Customization).AddComponent<PlayerHealthSystem>();
+		colours.pride = true;
+		colours.CurrentHealth = colours.MaxHealth = 1;
+		colours.LionName = Txt(colours.gameObject, "CustomizeName");
+		colours.DeathTimerText = Txt(colours.gameObject, "CustomizeTimer");
+		ColourButtons(colours.gameObject, colours);
 		menu.Store = Panel(menuObject, "StorePanel", "The store");
 
 		menu.Setting = Panel(menuObject, "SettingsPanel", "Sound");
@@ -470,6 +478,17 @@ public static class Scenes
 	}
 
 	// A popup; value: it shows PopUp's figure (Xp).
+	// Buttons that tint the wolf of a PlayerHealthSystem with their own colour.
+	static void ColourButtons(GameObject parent, PlayerHealthSystem target)
+	{
+		foreach (Color colour in new[] { Color.red, Color.white, Color.black })
+		{
+			Button button = Btn(parent, colour == Color.red ? "Red" : colour == Color.white ? "White" : "Black", null, null);
+			button.GetComponent<Image>().color = colour;
+			button.onClick.AddPersistentListener(target, "SetColor", button.GetComponent<Image>());
+		}
+	}
+
 	static GameObject Popup(string path, string message, bool value, params string[] buttons)
 	{
 		GameObject popup = Prefab(path, "PopUp");
@@ -527,12 +546,7 @@ public static class Scenes
 		health.CloseButton.GetComponent<Button>().onClick.AddPersistentListener(health.CloseButton, "SetActive", false);
 		InputField nameField = Make("WolfNameField", health.StatsPanel).AddComponent<InputField>();
 		nameField.onEndEdit.AddPersistentListener(health, "ChangeName", nameField);
-		foreach (Color colour in new[] { Color.red, Color.white, Color.black })
-		{
-			Button button = Btn(health.StatsPanel, colour == Color.red ? "Red" : colour == Color.white ? "White" : "Black", null, null);
-			button.GetComponent<Image>().color = colour;
-			button.onClick.AddPersistentListener(health, "SetColor", button.GetComponent<Image>());
-		}
+		ColourButtons(health.StatsPanel, health);
 		Btn(health.StatsPanel, "Save", health, "SaveData");
 		Btn(health.StatsPanel, "Remove", health, "RemoveFromClan");
 		Btn(health.StatsPanel, "Clan", health, "OnClanButton");
