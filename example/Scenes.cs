@@ -565,9 +565,11 @@ public static class Scenes
 		kid.Status = Txt(newKid, "KidStatus");
 		Btn(newKid, "ViewCub", kid, "ViewCub");
 
-		Popup("UI/Buy", "Buy a special attack", true, "Buy", "BuyCancel").GetComponent<PopUp>().Gem = Make("Gem", Resources.Load("UI/Buy") as GameObject, null, false);
+		GameObject buy = Popup("UI/Buy", "Buy a special attack", true, "Buy", "BuyCancel");
+		buy.GetComponent<PopUp>().Gem = Make("Gem", buy, null, false);
 		Popup("UI/ShortOfCoins", "You do not have enough gems", false, "BuyGems", "OK");
-		Popup("UI/LevelUp", "Level up!", false, "LevelUpCancel").GetComponent<PopUp>().CurrentLevel = Txt(Resources.Load("UI/LevelUp") as GameObject, "Level");
+		GameObject levelUp = Popup("UI/LevelUp", "Level up!", false, "LevelUpCancel");
+		levelUp.GetComponent<PopUp>().CurrentLevel = Txt(levelUp, "Level");
 		Popup("UI/Enjoying", "Enjoying the game?", false, "Yes", "No");
 		Popup("UI/RateUs", "Rate us", false, "Review", "Later");
 		Popup("UI/Quit", "Leave the game?", false, "StartOver", "Exit", "Cancle");

@@ -105,6 +105,7 @@ public class Controller : Animal
 	public void UIButtonPress(string source)
 	{
 		Charactor food;
+		Charactor target = Target();
 		switch (source)
 		{
 		case "Eat":
@@ -209,24 +210,24 @@ public class Controller : Animal
 			break;
 
 		case "PowerAttack":
-			if (UserPrefs.PowerAttack <= 0 || !Target())
+			if (UserPrefs.PowerAttack <= 0 || !target)
 				return;
 			PlayAnimation("PowerAttack");
 			if (GameManager.currentMode == GameManager.GameMode.ONLINE)
-				Target().CallGetPowerhitRpc(getDamageAmount() * PowerHitFactor);
+				target.CallGetPowerhitRpc(getDamageAmount() * PowerHitFactor);
 			else
-				Target().getPowerhit(getDamageAmount() * PowerHitFactor);
+				target.getPowerhit(getDamageAmount() * PowerHitFactor);
 			SpendSpecialAttack(source);
 			break;
 
 		case "ElectricAttack":
-			if (UserPrefs.ElectricAttack <= 0 || !Target())
+			if (UserPrefs.ElectricAttack <= 0 || !target)
 				return;
 			PlayAnimation("ElectricAttack");
 			if (GameManager.currentMode == GameManager.GameMode.ONLINE)
-				Target().CallQuickDeathRpc();
+				target.CallQuickDeathRpc();
 			else
-				Target().QuickDeath();
+				target.QuickDeath();
 			SpendSpecialAttack(source);
 			break;
 
@@ -243,12 +244,13 @@ public class Controller : Animal
 	public void AttackButtonPress()
 	{
 		PlayAnimation("Attack");
-		if (!Target())
+		Charactor target = Target();
+		if (!target)
 			return;
 		if (GameManager.currentMode == GameManager.GameMode.ONLINE)
-			Target().CallGetHitRpc(getDamageAmount());
+			target.CallGetHitRpc(getDamageAmount());
 		else
-			Target().gethit(getDamageAmount());
+			target.gethit(getDamageAmount());
 	}
 
 	/// <summary>The living animal in reach, or null.</summary>
