@@ -477,7 +477,6 @@ public static class Scenes
 		}
 	}
 
-	// A popup; value: it shows PopUp's figure (Xp).
 	// Buttons that tint the wolf of a PlayerHealthSystem with their own colour.
 	static void ColourButtons(GameObject parent, PlayerHealthSystem target)
 	{
@@ -489,6 +488,7 @@ public static class Scenes
 		}
 	}
 
+	// A popup; value: it shows PopUp's figure (Xp).
 	static GameObject Popup(string path, string message, bool value, params string[] buttons)
 	{
 		GameObject popup = Prefab(path, "PopUp");
@@ -544,7 +544,8 @@ public static class Scenes
 		health.CloseButton = Btn(panel, "Close", null, null, null, false).gameObject;
 		health.CloseButton.GetComponent<Button>().onClick.AddPersistentListener(health.StatsPanel, "SetActive", false);
 		health.CloseButton.GetComponent<Button>().onClick.AddPersistentListener(health.CloseButton, "SetActive", false);
-		InputField nameField = Make("WolfNameField", health.StatsPanel).AddComponent<InputField>();
+		// An input field stands on an Image, as Unity's does.
+		InputField nameField = Img(health.StatsPanel, "WolfNameField").gameObject.AddComponent<InputField>();
 		nameField.onEndEdit.AddPersistentListener(health, "ChangeName", nameField);
 		ColourButtons(health.StatsPanel, health);
 		Btn(health.StatsPanel, "Save", health, "SaveData");

@@ -578,22 +578,22 @@ public class Charactor : Animal
 	public void JoinClan()
 	{
 		
-		// A random name is drawn from Constants.Lion_Names. The DataKey adds 1 to 14 to the old
-		// object name, so two recruits from the same animal can share a key.
+		// A random name is drawn from Constants.Lion_Names. The DataKey adds a new Guid to the old
+		// object name, so no other pack entry holds it.
 		string LionName = Constants.Lion_Names[Random.Range(0,Constants.Lion_Names.Length)];
 		
 		if(!GetComponent<Controller>().isFemale) {
 			GameObject temp = (GameObject)Instantiate (Resources.Load ("WolfPrefabsRagdoll/" + "WolfMalePartner"), transform.position, transform.rotation);
 			temp.GetComponent<Controller>().Name = LionName;
 			temp.gameObject.name = LionName;
-			temp.GetComponent<Controller>().DataKey = gameObject.name+Random.Range(1,15);
+			temp.GetComponent<Controller>().DataKey = gameObject.name+"-"+System.Guid.NewGuid();
 			temp.GetComponent<Controller>().SaveData();
 		}
 		else if(GetComponent<Controller>().isFemale) {
 			GameObject temp = (GameObject)Instantiate (Resources.Load ("WolfPrefabsRagdoll/" + "WolfFemalePartner"), transform.position, transform.rotation);
 			temp.GetComponent<Controller>().Name = LionName;
 			temp.gameObject.name = LionName;
-			temp.GetComponent<Controller>().DataKey = gameObject.name+Random.Range(1,15);
+			temp.GetComponent<Controller>().DataKey = gameObject.name+"-"+System.Guid.NewGuid();
 			temp.GetComponent<Controller>().SaveData();
 
 		}
@@ -603,6 +603,9 @@ public class Charactor : Animal
 		// The player's data is saved before the wild animal is removed, so the new partner is
 		// kept.
 		Constants.CurrentPlayer.GetComponent<Controller>().SaveData();
+		// A respawn still waiting would go with this object, so it runs now.
+		if(IsInvoking("initNewAndDestroyOld"))
+			initNewAndDestroyOld();
 		Destroy(gameObject);
 	}
 

@@ -19,6 +19,9 @@ public class Kid : MonoBehaviour
 	/// <summary>The view button: the menu gives way to the camera on this cub in its den.</summary>
 	public void ViewCub()
 	{
+		// From level 8 the cubs are gone; with no cub at this index the menu stays.
+		if (kidIndex >= GameObject.FindGameObjectsWithTag("Cub").Length)
+			return;
 		LevelManager levelManager = GameObject.FindWithTag("LevelManager").GetComponent<LevelManager>();
 		levelManager.menuHud.SetActive(false);
 		levelManager.CubDenView(kidIndex);

@@ -258,6 +258,9 @@ public class LevelManager : MonoBehaviour
 
 		Lion.GetComponent<Controller>().Name = Constants.Lion_Names[UnityEngine.Random.Range(0,Constants.Lion_Names.Length)];
 		Lion.gameObject.name = Lion.GetComponent<Controller>().Name;
+		// Keyed and saved as Charactor.JoinClan does its recruits.
+		Lion.GetComponent<Controller>().DataKey = Lion.name+"-"+Guid.NewGuid();
+		Lion.GetComponent<Controller>().SaveData();
 
 		UserPrefs.Save();
 	}

@@ -107,9 +107,8 @@ public class PlayerHealthSystem : MonoBehaviour {
 			if(pride == false && !pride)
 				transform.parent.parent.GetComponentInChildren<PlayerSelectionSystem>().SetTopStats(CurrentSpeed,MaxSpeed,CurrentHealth,MaxHealth,CurrentHunger ,MaxHunger,CurrentThirst,MaxThirst);
 		}
-		// Forces the top health bar empty once health is below 1, whichever member this panel
-		// shows.
-		if(CurrentHealth < 1f)	
+		// Forces the top health bar empty once the controlled wolf's health is below 1.
+		if(CurrentHealth < 1f && StatsOf.GetComponent<Controller>().isActive)	
 			transform.parent.parent.GetComponentInChildren<PlayerSelectionSystem>().Health.fillAmount = 0f;
 	}
 

@@ -265,6 +265,9 @@ public class PlyerSaveData : MonoBehaviour
 		GameObject partner = (GameObject)Instantiate (Resources.Load ("WolfPrefabsRagdoll/WolfMalePartner"), GameObject.FindWithTag ("Player").transform.position + new Vector3 (15f, 0f, -15f), Quaternion.identity);
 		partner.GetComponent<Controller> ().Name = Constants.Lion_Names [Random.Range (0, Constants.Lion_Names.Length)];
 		partner.gameObject.name = partner.GetComponent<Controller> ().Name;
+		// Keyed and saved as Charactor.JoinClan does its recruits.
+		partner.GetComponent<Controller> ().DataKey = partner.name + "-" + System.Guid.NewGuid ();
+		partner.GetComponent<Controller> ().SaveData ();
 		UserPrefs.Save ();
 	}
 	//Saves data in user pref to be retrieved when returned from other scene or started again 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's quality choices; blood is shown unless the saved choice says off.
+/// The player's quality choices; blood is shown as Blood says.
 /// </summary>
 public class QualitySetting : SingletonForScripts<QualitySetting>
 {
@@ -9,6 +9,5 @@ public class QualitySetting : SingletonForScripts<QualitySetting>
 
 	public void Start()
 	{
-		Blood = PlayerPrefs.GetInt("Blood", 1) == 1;
 	}
 }

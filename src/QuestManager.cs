@@ -389,8 +389,6 @@ public class QuestManager : SingletonForScripts<QuestManager>
 					
 					break;
 				}
-				// Progress is written too, so that it survives a restart.
-				SaveString();
 				break;
 				
 				
@@ -421,8 +419,6 @@ public class QuestManager : SingletonForScripts<QuestManager>
 					}
 					break;
 				}
-				// Progress is written too, so that it survives a restart.
-				SaveString();
 				break;
 			}
 		}
@@ -431,7 +427,6 @@ public class QuestManager : SingletonForScripts<QuestManager>
 
 	public void TaskQuestCheck(string name)
 	{
-		bool progress = false;
 		foreach (Task s in TaskObj)
 		{
 			// Unlike the other checks, a match that does not complete keeps looping, so every task
@@ -439,7 +434,6 @@ public class QuestManager : SingletonForScripts<QuestManager>
 			if (s.Name.Contains(name))
 			{
 				s.Number--;
-				progress = true;
 				if (s.Number <= 0 && !s.isQuestCompleted)
 				{
 					UserPrefs.Gems += 1;
@@ -447,7 +441,6 @@ public class QuestManager : SingletonForScripts<QuestManager>
 					
 					
 					SaveString();
-					progress = false;
 					
 					if (elapsedTime > elapsedValue)
 					{
@@ -459,9 +452,6 @@ public class QuestManager : SingletonForScripts<QuestManager>
 
 			}
 		}
-		// Progress is written too, so that it survives a restart.
-		if (progress)
-			SaveString();
 	}
 	
 	/// <summary>

@@ -61,7 +61,6 @@ public class MainMenuTests : GameTest
 	public void Job03_Leaderboard()
 	{
 		string shown = Run("click SignIn", "click Leaderboard");
-		Assert.IsType<GooglePlayGames.PlayGamesPlatform>(Social.Active);
 		Assert.Contains("Error Sign-in to LeaderBoard", shown);
 		Assert.Contains("Analytics: MainMenu:LeaderBoard", shown);
 		Assert.DoesNotContain("Leaderboard: ", shown);

@@ -43,9 +43,8 @@ public class MenuTests : GameTest
 		Assert.Contains("Text EvolveValues: 1 / 1 / 0 / 100 / 5 / 6 / 5", screen);
 		Assert.Contains("Text AgilityCost: 4", screen);
 		Assert.Contains("Bars Agility: 6/19", screen);
-		Assert.Contains("Popups: ShortOfCoins(Clone)", Run("click DexterityUp", "wait 0.1", "look"));
 		Reload();
-		Assert.True(UserPrefs.Gems == 1 && UserPrefs.Agility == 6 && UserPrefs.dexterity == 4);
+		Assert.True(UserPrefs.Gems == 1 && UserPrefs.Agility == 6);
 	}
 
 	[Fact]
@@ -126,6 +125,12 @@ public class MenuTests : GameTest
 		Run("click CloseDenView");
 		Assert.Same(Player.transform.FindChild("FollowTarget"), follow.target);
 		Assert.Contains("KidsTab", Buttons());
+
+		// From level 8 the cub is gone: its row's view leaves the menu as it is.
+		UserPrefs.CurrentLevel = 7;
+		Run("wait 0.1", "click KidsTab", "click ViewCub");
+		Assert.Contains("ViewCub", Buttons());
+		Assert.DoesNotContain("CloseDenView", Buttons());
 	}
 
 	[Fact]

@@ -46,6 +46,11 @@ public class OnlineTests : GameTest
 		live.GetComponent<PhotonView>().SerializeView(stream, new PhotonMessageInfo());
 		Assert.Equal(new object[] { live.transform.position }, stream.ToArray());
 
+		// A pack member's panel: no renaming and no Clan online.
+		Run("click Open");
+		Assert.Contains("Clan (locked)", Buttons());
+		Assert.False(Get<UnityEngine.UI.InputField>("WolfNameField").interactable);
+
 		Run("click Menu", "wait 0.1");
 		string[] buttons = Buttons();
 		Assert.Contains("Pride (locked)", buttons);

@@ -10,11 +10,12 @@ public class RuleTests : GameTest
 	{
 		StartWorld();
 		QuestManager quests = QuestManager.Instance;
+		// Progress is written with the next completion.
+		quests.KillQuestCheck("Deer");
 		quests.KillQuestCheck("Buffalo");
 		quests.EatQuestCheck("Rabbit");
 		quests.TaskQuestCheck("Pride Rocks");
 		quests.TaskQuestCheck("FindElectricAtack");
-		quests.KillQuestCheck("Deer");
 		Reload();
 		Assert.Equal(1 + 2 + 1 + 1, UserPrefs.Gems);
 		string[] records = UserPrefs.QuestData.Split('+', '|').Where(r => r.Contains(",False,")).ToArray();
@@ -48,6 +49,8 @@ public class RuleTests : GameTest
 		Run("click Open#2", "click Remove", "goto Wolf");
 		Hit(2);
 		Run("wait 3", "click JoinClan", "wait 0.1");
+		// Recruited after its respawn: one wild wolf, not a second.
+		Assert.Single(GameObject.FindGameObjectsWithTag("Enemy"), e => e.name == "Wolf");
 		string recruit = GameObject.FindGameObjectsWithTag("PlayerPartner").Select(p => p.GetComponent<Controller>().DataKey).Single(k => k.StartsWith("Wolf"));
 		Reload();
 		Assert.Equal(new[] { "1", "2", "3" }, UserPrefs.PlayerRecord.Keys.Cast<string>().OrderBy(k => k));

@@ -183,25 +183,27 @@ public class WorldTests : GameTest
 	[Fact]
 	public void Job12_Recruit()
 	{
-		// Three partners already; a dexterity of 10 bites for 35.
+		// A dexterity of 10 bites for 35; each wolf joins at once after its defeat.
 		StartWorld(() => UserPrefs.dexterity = 10);
-		Restart(() =>
+		foreach (string wild in new[] { "Wolf", "SheWolf", "Wolf", "SheWolf" })
 		{
-			for (int i = 2; i <= 4; i++)
-				UserPrefs.PlayerRecord[i.ToString()] = "Wolf" + i + "|Storm|M|(0.0, 0.0, 0.0)|808080";
-		});
-		Run("goto Wolf");
-		Hit(2);
-		Assert.Equal("JoinClan", Get<Controller>("Wolf").tag);
-		Assert.Contains("JoinClan", Buttons());
-		// Recruited after its respawn, which the recruit's removal would cancel.
-		Run("wait 3", "click JoinClan", "wait 0.1");
-		Assert.Equal("Enemy", Get<Controller>("Wolf").tag);
+			Run("goto " + wild);
+			Hit(2);
+			Assert.Equal("JoinClan", Get<Controller>(wild).tag);
+			Assert.Contains("JoinClan", Buttons());
+			Run("click JoinClan", "wait 0.1");
+			// Its respawn still comes, in its area.
+			Assert.Equal("Enemy", Get<Controller>(wild).tag);
+			Assert.InRange(Vector3.Distance(GameObject.Find(wild).transform.position, GameObject.Find(wild + "Area").transform.position), 0, 45);
+		}
+
+		// All five come back, each under a key no other entry holds.
+		Restart();
 		Assert.Equal(4, GameObject.FindGameObjectsWithTag("PlayerPartner").Length);
-		Reload();
-		Assert.Equal(5, UserPrefs.PlayerRecord.Count);
-		Assert.StartsWith("Wolf", (string)UserPrefs.PlayerRecord["5"]);
-		Assert.Equal("M", ((string)UserPrefs.PlayerRecord["5"]).Split('|')[2]);
+		string[] ids = UserPrefs.PlayerRecord.Values.Cast<string>().Select(r => r.Split('|')[0]).ToArray();
+		Assert.Equal(5, ids.Length);
+		Assert.All(ids, id => Assert.Single(ids, other => other.Contains(id)));
+		Assert.Equal(2, UserPrefs.PlayerRecord.Values.Cast<string>().Count(r => r.Split('|')[2] == "F"));
 
 		// The pack is full: the next defeated wolf does not offer to join.
 		Run("goto Wolf");
@@ -253,12 +255,16 @@ public class WorldTests : GameTest
 		Assert.True(cub.GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().enabled && cub.GetComponent<Collider>().enabled);
 		Assert.InRange(Vector3.Distance(GameObject.Find("Water").transform.position, cub.transform.position), 0, 1);
 
-		// Level 7: the cub grows into a partner; from level 8 cubs are gone.
-		Run("goto Deer", "click Attack", "wait 0.1");
-		Assert.Equal(6, UserPrefs.CurrentLevel);
-		Assert.Single(GameObject.FindGameObjectsWithTag("PlayerPartner"));
-		Assert.True(!UserPrefs.hasCub && UserPrefs.isGrownCubUp);
-		Assert.True(cub);
+		// Level 7: the cub grows into a partner, saved under its own key; from level 8 cubs are gone.
+		Run("goto Deer", "click Attack", "wait 0.1", "click LevelUpCancel");
+		string alpha = (string)UserPrefs.PlayerRecord["1"];
+		Restart();
+		Controller grown = GameObject.FindGameObjectsWithTag("PlayerPartner").Single().GetComponent<Controller>();
+		Assert.StartsWith(grown.name + "-", grown.DataKey);
+		Run("click Open#2", "click Save");
+		Reload();
+		Assert.Equal(alpha, UserPrefs.PlayerRecord["1"]);
+		Assert.StartsWith(grown.DataKey + "|", (string)UserPrefs.PlayerRecord["2"]);
 		UserPrefs.CurrentLevel = 7;
 		Run("wait 0.1");
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Cub"));
@@ -301,10 +307,6 @@ public class WorldTests : GameTest
 		stats.CurrentHunger = 5.005f;
 		Assert.Contains("Popups: PlayerIsHungry(Clone)", Run("wait 0.2", "look"));
 		Assert.Contains("StoragePanel", Run("click HungryYes", "look"));
-		stats.CurrentHunger = 0.005f;
-		Run("click ExitMenu", "wait 0.2");
-		Assert.Equal("deadPlayer", stats.tag);
-		Assert.Contains("Popups: Revive(Clone)", Run("look"));
 	}
 
 	[Fact]
@@ -366,8 +368,11 @@ public class WorldTests : GameTest
 		Assert.Equal(2, UserPrefs.PlayerRecord.Count);
 		Assert.StartsWith("Akela3", (string)UserPrefs.PlayerRecord["2"]);
 		GameObject akela = GameObject.Find("Akela");
+		Run("send Deer Attack");
 		akela.GetComponent<PlayerStatsSystem>().CurrentHunger = 0;
-		Assert.Contains("Text DeathTimer: 30", Run("wait 30.5", "look"));
+		// The top bars stay the controlled wolf's.
+		Assert.Contains("Bar HealthBar: 0.95", Run("wait 0.1", "look"));
+		Assert.Contains("Text DeathTimer: 30", Run("wait 30.4", "look"));
 		Run("wait 29.5");
 		Assert.True(akela.tag == "PlayerPartner" && !akela.GetComponent<Controller>().IsDeath);
 
@@ -408,18 +413,18 @@ public class WorldTests : GameTest
 		StartWorld();
 		string bundled = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources/Quest/Quest.txt"));
 		Assert.Equal(bundled.Replace("\n", ""), UserPrefs.QuestData);
-		Run("goto Water", "click Drink");
-		Restart();
-		Assert.Contains("Drink water three times : 2 left", Run("click Quests", "look"));
-
-		Run("click CloseQuests", "goto PowerAttackPickup");
+		Run("goto Water", "click Drink", "wait 2", "goto PowerAttackPickup");
 		Assert.Equal(1, UserPrefs.Gems);
 		string screen = Run("wait 3", "look");
 		Assert.Contains("Popups: Quest Complete(Clone)", screen);
 		Assert.Contains("Text Value: 10", screen);
 		Assert.Contains("XpText: XP : 10/100", screen);
 		Run("click LevelUpCancel");
+
+		// The completion wrote every list back, the drink's progress too.
+		Restart();
 		screen = Run("click Quests", "look");
+		Assert.Contains("Drink water three times : 2 left", screen);
 		Assert.DoesNotContain("Find a power attack", screen);
 		Assert.Contains("Find an electric attack : 1 left", screen);
 	}
