@@ -60,5 +60,5 @@ namespace BehaviorDesigner.Runtime
 
 namespace BehaviorDesigner.Runtime.Tasks
 {
-	public enum TaskStatus { Inactive, Failure, Success, Running }
+	public enum TaskStatus { }
 }

@@ -17,9 +17,9 @@ namespace Photon
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, MasterClient, AllBufferedViaServer }
 
-public enum ConnectionState { Disconnected, Connecting, Connected, Disconnecting, InitializingApplication }
+public enum ConnectionState { Disconnected, Connected }
 
 public class PhotonPlayer
 {
@@ -66,7 +66,6 @@ public class PhotonStream
 	}
 
 	public bool isWriting { get; private set; }
-	public bool isReading { get { return !isWriting; } }
 
 	public void SendNext(object value) { data.Add(value); }
 	public object ReceiveNext() { return data[next++]; }

@@ -8,16 +8,14 @@ namespace UnityEngine {
 	// A collider is a sphere of radius `size` around its object's world position.
 	public class Collider : Component {
 		public bool enabled = true;
-		public bool isTrigger;
 		public float size = 1f;
 
 		internal bool Live { get { return enabled && !destroyed && go.InScene && go.activeInHierarchy; } }
 	}
 
-	// `radius` is the same number as `size`; `center` is kept but not used by the overlap test.
+	// `center` is kept but not used by the overlap test.
 	public class CapsuleCollider : Collider {
 		public Vector3 center;
-		public float radius { get { return size; } set { size = value; } }
 	}
 
 	public static class Physics {
@@ -83,13 +81,10 @@ namespace UnityEngine {
 	public class NavMeshObstacle : Behaviour { }
 
 	public class Animator : Behaviour {
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
 		// The state last played ("" until Play is called).
 		public string state { get; set; } = "";
 		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { state = stateName; }
-		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { return floats.TryGetValue(name, out var v) ? v : 0f; }
+		public void SetFloat(string name, float value) { }
 	}
 
 	public class Material : Object {
@@ -108,7 +103,6 @@ namespace UnityEngine {
 		Material shared;
 		bool unique;
 
-		public Material sharedMaterial { get { return shared; } set { shared = value; unique = false; } }
 		public Material material {
 			get {
 				if (!unique) {
@@ -145,16 +139,13 @@ namespace UnityEngine {
 	}
 
 	public class AudioClip : Object {
-		public AudioClip() { }
 		public AudioClip(string name) { this.name = name; }
 	}
 
 	// Playing prints "Sound: <clip> at volume <v>", v being the volume Unity would play at.
 	public class AudioSource : Behaviour {
-		public AudioClip clip;
 		public float volume = 1f;
 
-		public void Play() { Print(clip, volume); }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { Print(clip, volume * volumeScale); }
 
 		static void Print(AudioClip clip, float v) {
@@ -165,13 +156,11 @@ namespace UnityEngine {
 
 	public class Sprite : Object {
 		public Sprite() { }
-		public Sprite(string name) { this.name = name; }
 	}
 
 	public class TextAsset : Object {
 		public string text { get; }
 
-		public TextAsset() : this("") { }
 		public TextAsset(string text) { this.text = text; }
 		public override string ToString() { return text; }
 	}

@@ -15,14 +15,10 @@ namespace UnityEngine {
 			set { if (go is null) base.name = value; else go.name = value; }
 		}
 
-		public bool CompareTag(string tag) { return go.CompareTag(tag); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
 
 		// Called on a fresh copy made by Instantiate, after its fields are copied.
 		internal virtual void OnCloned(Component source) { }
@@ -39,7 +35,6 @@ namespace UnityEngine {
 				(this as MonoBehaviour)?.SyncState();
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledState && go != null && go.activeInHierarchy; } }
 	}
 
 	// Unity's messages (Awake, Start, Update, OnTriggerEnter ...) are found by name, public or private.
@@ -48,13 +43,9 @@ namespace UnityEngine {
 
 		public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, 0f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
 		public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
 
 		// Awake the first time the object is active, then OnEnable/OnDisable as active-and-enabled changes.
 		internal void SyncState() {
@@ -87,7 +78,6 @@ namespace UnityEngine {
 
 		public Vector3 localPosition { get; set; }
 		public Quaternion rotation { get; set; } = Quaternion.identity;
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 		public Vector3 localScale { get; set; } = Vector3.one;
 
 		public Vector3 position {
@@ -100,7 +90,6 @@ namespace UnityEngine {
 		}
 
 		public Transform parent { get { return parentT; } set { SetParent(value); } }
-		public Transform root { get { return parentT is null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 
 		public void SetParent(Transform p, bool worldPositionStays = true) {
@@ -131,15 +120,12 @@ namespace UnityEngine {
 		}
 		public Transform FindChild(string name) { return Find(name); }
 
-		public int GetSiblingIndex() { return parentT is null ? 0 : parentT.children.IndexOf(this); }
 		public void SetSiblingIndex(int index) {
 			if (parentT is null) return;
 			parentT.children.Remove(this);
 			parentT.children.Insert(Math.Max(0, Math.Min(index, parentT.children.Count)), this);
 		}
 
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp) {
 			var direction = worldPosition - position;
 			if (direction.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(direction, worldUp);

@@ -9,10 +9,9 @@ namespace UnityEngine {
 		internal static readonly List<GameObject> all = new List<GameObject>();
 		internal readonly List<Component> components = new List<Component>();
 		internal Transform t;
-		internal bool active = true, isAsset, keep;
+		internal bool active = true, isAsset;
 
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
@@ -85,14 +84,6 @@ namespace UnityEngine {
 		public T GetComponent<T>() {
 			foreach (var c in components) if (c is T found) return found;
 			return default(T);
-		}
-		public Component GetComponent(Type type) {
-			foreach (var c in components) if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
-		public Component GetComponent(string type) {
-			foreach (var c in components) if (c.GetType().Name == type) return c;
-			return null;
 		}
 		public T[] GetComponents<T>() {
 			var found = new List<T>();

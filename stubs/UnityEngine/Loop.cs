@@ -13,7 +13,7 @@ namespace UnityEngine {
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 
 		const double Eps = 1e-6;
-		internal static double now, unscaledNow;
+		internal static double now;
 		internal static float deltaTime, timeScale = 1f;
 		internal static int frame, pendingScene = -1;
 		internal static bool busy;
@@ -41,7 +41,6 @@ namespace UnityEngine {
 				Input.BeginFrame();
 				deltaTime = FrameTime * timeScale;
 				now += deltaTime;
-				unscaledNow += FrameTime;
 				RunStarts();
 				if (timeScale > 0f) {
 					Physics.Step();
@@ -81,7 +80,7 @@ namespace UnityEngine {
 			Input.Reset();
 			Exceptions.Clear();
 			pendingScene = -1;
-			now = unscaledNow = 0;
+			now = 0;
 			deltaTime = 0f;
 			timeScale = 1f;
 			frame = 0;
@@ -155,10 +154,6 @@ namespace UnityEngine {
 
 		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat) {
 			invokes.Add(new Invocation { target = target, method = method, due = now + time, repeat = repeat, order = ++invokeOrder });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour target, string method) {
-			invokes.RemoveAll(i => ReferenceEquals(i.target, target) && (method is null || i.method == method));
 		}
 
 		internal static bool IsInvoking(MonoBehaviour target, string method) {
@@ -299,9 +294,6 @@ namespace UnityEngine {
 	public static class Time {
 		public static float time { get { return (float)EngineLoop.now; } }
 		public static float deltaTime { get { return EngineLoop.deltaTime; } }
-		public static float unscaledTime { get { return (float)EngineLoop.unscaledNow; } }
-		public static float fixedDeltaTime { get { return EngineLoop.FrameTime; } }
-		public static int frameCount { get { return EngineLoop.frame; } }
 		// Multiplies game time, Invoke delays and WaitForSeconds; 0 holds them.
 		public static float timeScale {
 			get { return EngineLoop.timeScale; }
@@ -309,7 +301,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input {
 		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
@@ -329,15 +321,11 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + (message ?? "Null")); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + (message ?? "Null")); }
-		public static void LogException(Exception exception) { Console.WriteLine(exception.GetType().Name + ": " + exception.Message); }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public static class Application {
 		public static void OpenURL(string url) { Console.WriteLine("Open URL: " + url); }
-		public static void Quit() { Console.WriteLine("Application.Quit"); }
 	}
 }

@@ -27,7 +27,6 @@ namespace UnityEngine {
 		internal bool destroyed;
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name; }
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other is null && destroyed); }
 		public override int GetHashCode() { return id; }
@@ -40,15 +39,8 @@ namespace UnityEngine {
 
 		public static Object Instantiate(Object original) { return Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
 
 		public static void Destroy(Object obj, float t = 0f) { EngineLoop.QueueDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
-
-		public static void DontDestroyOnLoad(Object target) {
-			var go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go) go.transform.root.gameObject.keep = true;
-		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindAll(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
@@ -86,7 +78,7 @@ namespace UnityEngine {
 
 		// Makes the objects and empty components of the copy; no callbacks run here.
 		static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map) {
-			var go = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+			var go = new GameObject(source.name) { tag = source.tag };
 			go.active = source.active;
 			if (source.transform is RectTransform) go.MakeRect();
 			go.transform.localPosition = source.transform.localPosition;

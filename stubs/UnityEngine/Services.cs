@@ -44,7 +44,6 @@ namespace UnityEngine {
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
 		public static void DeleteAll() { Data.Clear(); Save(); }
 		// Stand-in: forget the copy in memory; the file is read again on next use (a restart).
 		public static void Reload() { data = null; }
@@ -101,7 +100,6 @@ namespace UnityEngine {
 			var asset = Load(path);
 			return asset != null && systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
 		}
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 	}
 
 	// With no platform active (Social.Active unset), sign-in and score reports answer false.
@@ -134,17 +132,11 @@ namespace UnityEngine.SocialPlatforms {
 }
 
 namespace UnityEngine.SceneManagement {
-	public struct Scene {
-		public int buildIndex { get; internal set; }
-	}
-
 	public static class SceneManager {
 		static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
-		static int current = -1;
 
 		// Stand-in: the host says how scene `index` is built.
 		public static void Register(int index, Action build) { scenes[index] = build; }
-		public static Scene GetActiveScene() { return new Scene { buildIndex = current }; }
 
 		// During a frame the load waits for the frame's end; from the host it happens at once.
 		public static void LoadScene(int sceneBuildIndex) {
@@ -161,8 +153,7 @@ namespace UnityEngine.SceneManagement {
 			EngineLoop.busy = true;
 			try {
 				foreach (var go in GameObject.all.ToArray())
-					if (go.InScene && go.transform.parentT is null && !go.keep) EngineLoop.DestroyNow(go);
-				current = index;
+					if (go.InScene && go.transform.parentT is null) EngineLoop.DestroyNow(go);
 				build();
 			}
 			finally {

@@ -1,14 +1,12 @@
 // Stand-in for the Unity engine (UnityEngine.UI, UnityEngine.Events): UI components with the state the game
-// reads and writes (nothing is drawn), and UnityEvent with runtime and persistent (scene-saved) listeners.
+// reads and writes (nothing is drawn), and UnityEvent with persistent (scene-saved) listeners.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
 namespace UnityEngine {
 	public class CanvasRenderer : Component {
-		float alpha = 1f;
-		public void SetAlpha(float alpha) { this.alpha = alpha; }
-		public float GetAlpha() { return alpha; }
+		public void SetAlpha(float alpha) { }
 	}
 
 	public class CanvasGroup : Component {
@@ -56,20 +54,15 @@ namespace UnityEngine.UI {
 }
 
 namespace UnityEngine.Events {
-	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
-
-	// Persistent listeners run first, then runtime ones; exceptions are caught and reported.
+	// Exceptions thrown by listeners are caught and reported.
 	public abstract class UnityEventBase {
 		readonly List<(Object target, string method, object argument)> persistent = new List<(Object, string, object)>();
-		protected readonly List<Delegate> listeners = new List<Delegate>();
 
 		// Stand-in for a listener saved in the scene: calls `methodName` on target (a Component; on a
 		// GameObject, its own method or else SendMessage) with `argument`, or with the event's argument.
 		public void AddPersistentListener(Object target, string methodName, object argument = null) {
 			persistent.Add((target, methodName, argument));
 		}
-		public void RemoveAllListeners() { listeners.Clear(); }
 
 		protected void Fire(object[] args) {
 			foreach (var (target, method, argument) in persistent.ToArray()) {
@@ -79,7 +72,6 @@ namespace UnityEngine.Events {
 				if (target is GameObject go && EngineLoop.FindMethod(typeof(GameObject), method, withArg) is null) go.SendMessage(method, arg);
 				else if (!EngineLoop.Send(target, method, arg, withArg)) Debug.LogError("Missing method " + method + " on " + target.name);
 			}
-			foreach (var listener in listeners.ToArray()) EngineLoop.Guard(() => listener.DynamicInvoke(args));
 		}
 
 		// A copy for Instantiate: persistent targets and arguments inside the original point into the copy.
@@ -94,14 +86,10 @@ namespace UnityEngine.Events {
 	}
 
 	public class UnityEvent : UnityEventBase {
-		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void Invoke() { Fire(Array.Empty<object>()); }
 	}
 
 	public class UnityEvent<T0> : UnityEventBase {
-		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 		public void Invoke(T0 arg0) { Fire(new object[] { arg0 }); }
 	}
 }
