@@ -200,10 +200,11 @@ public class WorldTests : GameTest
 		// All five come back, each under a key no other entry holds.
 		Restart();
 		Assert.Equal(4, GameObject.FindGameObjectsWithTag("PlayerPartner").Length);
-		string[] ids = UserPrefs.PlayerRecord.Values.Cast<string>().Select(r => r.Split('|')[0]).ToArray();
+		string[][] entries = UserPrefs.PlayerRecord.Values.Cast<string>().Select(r => r.Split('|')).ToArray();
+		string[] ids = entries.Select(e => e[0]).ToArray();
 		Assert.Equal(5, ids.Length);
 		Assert.All(ids, id => Assert.Single(ids, other => other.Contains(id)));
-		Assert.Equal(2, UserPrefs.PlayerRecord.Values.Cast<string>().Count(r => r.Split('|')[2] == "F"));
+		Assert.Equal(2, entries.Count(e => e[2] == "F"));
 
 		// The pack is full: the next defeated wolf does not offer to join.
 		Run("goto Wolf");
