@@ -141,10 +141,10 @@ public static class UserPrefs
 		PlayerPrefs.Save();
 	}
 
-	// One slot for the controlled wolf and one for each partner the pack can hold.
+	// One slot for the controlled wolf, one for each partner the pack recruits, and one for the grown cub.
 	static MemberStats[] NewClanMemberStat()
 	{
-		MemberStats[] stats = new MemberStats[Constants.MaxPartnerCount + 1];
+		MemberStats[] stats = new MemberStats[Constants.MaxPartnerCount + 2];
 		for (int i = 0; i < stats.Length; i++)
 			stats[i] = new MemberStats();
 		return stats;

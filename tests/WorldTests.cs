@@ -197,12 +197,12 @@ public class WorldTests : GameTest
 			Assert.InRange(Vector3.Distance(GameObject.Find(wild).transform.position, GameObject.Find(wild + "Area").transform.position), 0, 45);
 		}
 
-		// All five come back, each under a key no other entry holds.
-		Restart();
-		Assert.Equal(4, GameObject.FindGameObjectsWithTag("PlayerPartner").Length);
+		// All five come back, each under a key no other entry holds, and a cub grown into the full pack with them.
+		Restart(() => UserPrefs.PlayerRecord["6"] = "Misty-1|Misty|M|(0.0, 0.0, 100.0)|808080");
+		Assert.Equal(5, GameObject.FindGameObjectsWithTag("PlayerPartner").Length);
 		string[][] entries = UserPrefs.PlayerRecord.Values.Cast<string>().Select(r => r.Split('|')).ToArray();
 		string[] ids = entries.Select(e => e[0]).ToArray();
-		Assert.Equal(5, ids.Length);
+		Assert.Equal(6, ids.Length);
 		Assert.All(ids, id => Assert.Single(ids, other => other.Contains(id)));
 		Assert.Equal(2, entries.Count(e => e[2] == "F"));
 
