@@ -95,6 +95,8 @@ public class Charactor : Animal
 	public void CallQuickDeathRpc()
 	{
 		GameObject.Find("PlayerList").GetComponent<PlayersInfo>().KillMessage(gameObject.name);
+		// Locally QuickDeath sends the kill quest itself.
+		if(GameManager.currentMode != GameManager.GameMode.LOCAL)
 		QuestKillDataSend();
 		// AllBufferedViaServer keeps the call in the room buffer, so players who join later also
 		// replay the death.
@@ -138,8 +140,9 @@ public class Charactor : Animal
 		}
 
 		// Random.Range with int arguments excludes the upper bound, so this awards 3 to 6 XP, and
-		// only when the hit is not inside the one-second window that ishit marks.
-		if(!ishit) {levelManager.IncreaseInXp(Random.Range(3,7));}
+		// only when the hit is not inside the one-second window that ishit marks. Locally gethit
+		// awards it.
+		if(!ishit && GameManager.currentMode != GameManager.GameMode.LOCAL) {levelManager.IncreaseInXp(Random.Range(3,7));}
 
 		photonview.RPC("gethit",PhotonTargets.AllBufferedViaServer,damageAmount);
 
@@ -245,10 +248,18 @@ public class Charactor : Animal
 
 	public void CallGetPowerhitRpc(float damageAmount)
 	{
-		GameObject.Find("PlayerList").GetComponent<PlayersInfo>().KillMessage(gameObject.name);
+		// Locally getPowerhit gives the hit's XP and the kill's rewards itself. Online the kill's
+		// go only with the hit that kills: no health pack left and the health emptied.
+		if(GameManager.currentMode != GameManager.GameMode.LOCAL)
+		{
 		levelManager.IncreaseInXp(Random.Range(3,7));	
+		if(!IsDeath && getHealthPack() <= 0 && getHealth() - damageAmount <= 0)
+		{
+		GameObject.Find("PlayerList").GetComponent<PlayersInfo>().KillMessage(gameObject.name);
 		levelManager.IncreaseInXp(Constants.XpKillAnimal);
 		QuestKillDataSend();
+		}
+		}
 		photonview.RPC("getPowerhit",PhotonTargets.AllBufferedViaServer,damageAmount);
 		
 	}
@@ -301,6 +312,13 @@ public class Charactor : Animal
 					}
 					else 
 					{
+						if(gameObject.name.Contains("PolarBearBoss"))
+						{
+							GameObject.FindWithTag("MainCamera").GetComponent<ScreenOverlay>().enabled = false;
+							GameObject.FindWithTag("MainCamera").GetComponent<SmoothFollow>().RotationY = 0;  
+							levelManager.IncreaseInXp(Constants.XpKillAnimal * 10);
+							Destroy(gameObject,3f);
+						}
 						GetComponent<CapsuleCollider>().enabled = true;
 						GetComponent<Rigidbody>().isKinematic = true;
 						gameObject.GetComponent<NavMeshAgent>().enabled = false;
@@ -353,19 +371,19 @@ public class Charactor : Animal
 	
 	public void CallEatObjectRpc()
 	{
+		// Locally EatObject reports the eaten carcass itself.
+		if(GameManager.currentMode != GameManager.GameMode.LOCAL)
 		QuestManager.Instance.EatQuestCheck(gameObject.name);
 		photonview.RPC("EatObject",PhotonTargets.All);
 
-		// Eating meat does not start the despawn timer or spawn a replacement.
-		if(gameObject.tag != "Meat")
+		// Eating meat does not start the despawn timer or spawn a replacement; nor does a bite
+		// after the first (or after storing), so a carcass has one of each.
+		if(gameObject.tag != "Meat" && !DeathTimerStarted)
 		{
-		// One respawn a carcass: only its first bite (or storing) asks for it.
-		bool first = !DeathTimerStarted;
 		startTime = Time.time;
 		DeathTimerStarted = true;
 		// This is sent to the master client only, so a single scene object is spawned no matter
 		// who ate.
-		if(first)
 		photonview.RPC("ReInstantiateObjectRpc",PhotonTargets.MasterClient);
 		}
 	}
@@ -644,7 +662,7 @@ public class Charactor : Animal
 		if(gameObject.name.Contains("Stag")){SoundManager.Instance.playAnimalSound("Stag");}
 		if(gameObject.name.Contains("Deer")){SoundManager.Instance.playAnimalSound("Stag");}
 		if(gameObject.name.Contains("RHINOCEROS")){SoundManager.Instance.playAnimalSound("Rhino");}
-		if(gameObject.name.Contains("Lion")){SoundManager.Instance.playAnimalSound("Lioness");}
+		if(gameObject.name.Contains("Lioness")){SoundManager.Instance.playAnimalSound("Lioness");}
 		if(gameObject.name.Contains("Elephant")){SoundManager.Instance.playAnimalSound("Elephant");}
 		if(gameObject.name.Contains("Zebra")){SoundManager.Instance.playAnimalSound("Zebra");}
 		if(gameObject.name.Contains("Fox")){SoundManager.Instance.playAnimalSound("Fox");}

@@ -178,7 +178,10 @@ public class Controller : Animal
 		case "JoinClan":
 			if (!collision.ClanObject)
 				return;
-			collision.ClanObject.GetComponent<Charactor>().JoinClan();
+			if (collision.ClanObject.GetComponent<Charactor>())
+				collision.ClanObject.GetComponent<Charactor>().JoinClan();
+			else
+				collision.ClanObject.GetComponent<Controller>().JoinClanAgain();
 			collision.ClanObject = null;
 			SingletonForScripts<UIReferenceManager>.Instance.HideButton("JoinClan");
 			break;
@@ -303,6 +306,16 @@ public class Controller : Animal
 		stats.setCurrentStatusForStats(stats.MaxSpeedStamina, stats.MaxHunger, stats.MaxThirst);
 		PlayAnimation("Idle");
 		setPartnerOrPlayer(true);
+	}
+
+	/// <summary>A wolf released from the pack (PlayerHealthSystem.RemoveFromClan) joins it again.</summary>
+	public void JoinClanAgain()
+	{
+		IsEnemy = false;
+		stats.enabled = true;
+		stats.Awake();
+		setPartnerOrPlayer(false);
+		SaveData();
 	}
 
 	/// <summary>A dead partner lives again when its countdown ends.</summary>

@@ -44,7 +44,7 @@ public class MainMenu : MonoBehaviour {
                 OnButtonPress("Map");
                 SingletonForScripts<UIReferenceManager>.Instance.HideHud();
                 CurrentLevelText.text = "Lvl : " + (UserPrefs.CurrentLevel + 1);
-                DirectOpenMap = false;
+                // The flag is cleared by the DirectOpenMap branch below, so Evolve does not cover the map.
             }
             else
                 OnButtonPress("Evolve");
@@ -207,8 +207,8 @@ public class MainMenu : MonoBehaviour {
     }
 
     /// <summary>
-    /// Offline unfreezes time. Online, a player tagged deadPlayer goes straight back to the revive
-    /// popup with the HUD still hidden.
+    /// Offline unfreezes time. Online, the local player, if tagged deadPlayer, goes straight back to
+    /// the revive popup with the HUD still hidden.
     /// </summary>
     public void ExitMenu()
     {
@@ -225,9 +225,9 @@ public class MainMenu : MonoBehaviour {
 		if (GameObject.FindWithTag ("Player").transform.FindChild ("ColorCamera"))
 			GameObject.FindWithTag ("Player").transform.FindChild ("ColorCamera").gameObject.SetActive (false);
 		SingletonForScripts<UIReferenceManager>.Instance.ShowButton ("TouchPanel");
-		} else if (GameObject.FindGameObjectWithTag ("deadPlayer")) {
+		} else if (Constants.CurrentPlayer.tag == "deadPlayer") {
 			gameObject.SetActive (false);
-			GameObject.FindGameObjectWithTag ("deadPlayer").GetComponent<Controller> ().ShowOnlineRevivePopup ();
+			Constants.CurrentPlayer.GetComponent<Controller> ().ShowOnlineRevivePopup ();
 		}
 		else
         {

@@ -430,10 +430,6 @@ public class PlayerCollisionSystem : Photon.MonoBehaviour {
 			if (other.gameObject.tag == "Water") {
 
 				gameObject.GetComponent<NavMeshAgent> ().baseOffset = 0.03f;
-				// On the AI path the special attack buttons are hidden, unlike the player path,
-				// which shows them.
-				SingletonForScripts<UIReferenceManager>.Instance.HideButton ("ElectricAttack");
-				SingletonForScripts<UIReferenceManager>.Instance.HideButton ("PowerAttack");
 
 			}	
 		}
@@ -472,9 +468,8 @@ public class PlayerCollisionSystem : Photon.MonoBehaviour {
 
 			}
 
-			// Unlike the enter handler this has no offline check, but it only claims a clan target
-			// while none is held.
-			if (other.gameObject.tag == "JoinClan" && getPartnerCount() < Constants.MaxPartnerCount && ClanObject == null)
+			// Offline only, as in the enter handler; it only claims a clan target while none is held.
+			if (other.gameObject.tag == "JoinClan" && GameManager.currentMode == GameManager.GameMode.OFFLINE && getPartnerCount() < Constants.MaxPartnerCount && ClanObject == null)
 			{
 
 				SingletonForScripts<UIReferenceManager>.Instance.ShowButton("JoinClan");

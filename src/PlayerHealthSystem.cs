@@ -256,11 +256,9 @@ public class PlayerHealthSystem : MonoBehaviour {
 			StatsOf.GetComponent<PlayerStatsSystem>().enabled = false;
 			StatsOf.GetComponent<Controller>().IsEnemy=true;
 			StatsOf.GetComponent<Controller>().RemoveData ();
+			// Retagged so partner lookups skip it; the wolf stays, unjoined, and only its panel goes.
 			StatsOf.gameObject.tag = "PlayerPartnerUnJoined";
-			// Destroying StatsOf here removes only that component reference's GameObject target,
-			// after retagging so partner lookups skip it.
 			Destroy(gameObject);
-			Destroy(StatsOf);
 		}
 	}
 

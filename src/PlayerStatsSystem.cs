@@ -39,10 +39,10 @@ public class PlayerStatsSystem : Photon.MonoBehaviour {
 
 	public void Awake()
 	{
-		// Online, only the first "Player" builds a HUD; later ones return before any setup and
-		// keep PlayerStatsHandler unset.
+		// Online, a remote player builds no HUD: it returns before any setup and keeps
+		// PlayerStatsHandler unset, which FixedUpdate reads only for the local one.
 		if (GameManager.currentMode == GameManager.GameMode.ONLINE 
-		    && GameObject.FindGameObjectsWithTag ("Player").Length > 1)
+		    && photonView != null && !photonView.isMine)
 			return;
 
 		// Cubs get no HUD or timers from Awake.
@@ -59,6 +59,9 @@ public class PlayerStatsSystem : Photon.MonoBehaviour {
 				Start_Hunger ();
 			}
 		}
+		else
+			// An enemy keeps no stats, as a wolf released from the pack (PlayerHealthSystem.RemoveFromClan).
+			enabled = false;
 	}
 
 	void FixedUpdate () 
@@ -338,8 +341,7 @@ public class PlayerStatsSystem : Photon.MonoBehaviour {
 	{
 		if( GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea"))
 		{
-			// The placeholder object is replaced by the prefab and stays in the scene.
-			tempObj = new GameObject();
+			tempObj = null;
 			if (!isCub)
 					tempObj = (GameObject)Instantiate (Resources.Load ("UIPrefabs/Player1"));
 			if (isCub)

@@ -88,12 +88,12 @@ public class PopUp : MonoBehaviour {
 			}
 			else{
 				// Online, a dead local player is sent back to the revive popup instead of
-				// resuming.
-				if (GameObject.FindGameObjectWithTag("deadPlayer")) {
+				// resuming; a remote player's death leaves it alone.
+				if (Constants.CurrentPlayer.tag == "deadPlayer") {
 					
 					Destroy(gameObject);
 					SingletonForScripts<UIReferenceManager>.Instance.MainMenuReferance.SetActive(false);
-					GameObject.FindGameObjectWithTag ("deadPlayer").GetComponent<
+					Constants.CurrentPlayer.GetComponent<
 					Controller> ().ShowOnlineRevivePopup ();
 				}else{
 					Destroy(gameObject);

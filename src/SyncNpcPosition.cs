@@ -13,7 +13,8 @@ public class SyncNpcPosition : Photon.MonoBehaviour {
 	// Use this for initialization
     void Start()
     {
-
+		// Until the first update the NPC stays where it was spawned.
+		syncStartPosition = syncEndPosition = transform.position;
     }
 
 	private void OnPhotonSerializeView (PhotonStream stream, PhotonMessageInfo info)

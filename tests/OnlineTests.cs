@@ -14,6 +14,7 @@ public class OnlineTests : GameTest
 	public void Job30_OnlineRoom()
 	{
 		UserPrefs.ElectricAttack = 1;
+		UserPrefs.PowerAttack = 6;
 		UserPrefs.Save();
 		Run("click Online", "type NameField Bob", "click Submit", "wait 1.2", "goto DeerArea", "click Attack");
 		Charactor deer = Deer("Enemy").Single().GetComponent<Charactor>();
@@ -45,6 +46,16 @@ public class OnlineTests : GameTest
 		stream = new PhotonStream(true);
 		live.GetComponent<PhotonView>().SerializeView(stream, new PhotonMessageInfo());
 		Assert.Equal(new object[] { live.transform.position }, stream.ToArray());
+
+		// A power hit gives the kill's XP only when it kills; a wolf killed online does not join.
+		float xp = UserPrefs.CurrentLevelXP;
+		Run("goto DeerPhoton(Clone)", "click PowerAttack");
+		Assert.InRange(UserPrefs.CurrentLevelXP - xp, 3, 6);
+		Run("click PowerAttack");
+		Assert.InRange(UserPrefs.CurrentLevelXP - xp, 3 * 2 + 10, 6 * 2 + 10);
+		Run("goto WolfPhoton(Clone)", "click PowerAttack", "click PowerAttack", "click PowerAttack", "click PowerAttack", "wait 0.1");
+		Assert.Equal("JoinClan", GameObject.Find("WolfPhoton(Clone)").tag);
+		Assert.DoesNotContain("JoinClan", Buttons());
 
 		// A pack member's panel: no renaming and no Clan online.
 		Run("click Open");

@@ -153,6 +153,15 @@ public class WorldTests : GameTest
 		Assert.DoesNotContain("Drink", buttons);
 		Assert.Contains("Sprint", buttons);
 		Assert.Contains("PowerAttack (locked)", buttons);
+
+		// A partner wading out of the water leaves the HUD alone.
+		Restart(() => UserPrefs.PlayerRecord["2"] = "Luna7|Luna|F|(5.0, 0.0, 5.0)|FFFFFF");
+		Transform luna = GameObject.Find("Luna").transform;
+		luna.position = GameObject.Find("Water").transform.position;
+		Run("wait 0.1");
+		luna.position = Vector3.zero;
+		Run("wait 0.1");
+		Assert.Contains("PowerAttack (locked)", Buttons());
 	}
 
 	[Fact]
@@ -361,9 +370,10 @@ public class WorldTests : GameTest
 		Run("click Select#2");
 		Assert.Equal("Alpha", Player.name);
 
-		// Lily leaves the pack; Akela dies and comes back a minute later.
+		// Lily leaves the pack and stays, unjoined; Akela dies and comes back a minute later.
 		Run("click Open#2", "click Remove", "wait 0.1");
-		Assert.Null(GameObject.Find("Lily"));
+		GameObject lily = GameObject.Find("Lily");
+		Assert.Equal("PlayerPartnerUnJoined", lily.tag);
 		Assert.DoesNotContain("Text WolfName: Lily", Run("look"));
 		Reload();
 		Assert.Equal(2, UserPrefs.PlayerRecord.Count);
@@ -376,6 +386,11 @@ public class WorldTests : GameTest
 		Assert.Contains("Text DeathTimer: 30", Run("wait 30.4", "look"));
 		Run("wait 29.5");
 		Assert.True(akela.tag == "PlayerPartner" && !akela.GetComponent<Controller>().IsDeath);
+
+		// Lily joins again.
+		Assert.Contains("Text WolfName: Lily", Run("goto Lily", "click JoinClan", "wait 0.1", "look"));
+		Reload();
+		Assert.True(lily.tag == "PlayerPartner" && UserPrefs.PlayerRecord.Count == 3);
 
 		Assert.Contains("ClanPanel", Run("click Open#1", "click Clan", "look"));
 	}
