@@ -341,7 +341,6 @@ public class PlayerStatsSystem : Photon.MonoBehaviour {
 	{
 		if( GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea"))
 		{
-			tempObj = null;
 			if (!isCub)
 					tempObj = (GameObject)Instantiate (Resources.Load ("UIPrefabs/Player1"));
 			if (isCub)
