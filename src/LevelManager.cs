@@ -184,7 +184,7 @@ public class LevelManager : MonoBehaviour
 		}
 		else
 		{
-			GameObject temp = (GameObject)Instantiate(Resources.Load("UIPrefabs/GetPoints"),Vector3.zero,Quaternion.identity) as GameObject;
+			GameObject temp = (GameObject)Instantiate(Resources.Load("UIPrefabs/GetPoints"),Vector3.zero,Quaternion.identity);
 			// Floating gain text at a random x from -150 up to 149, removed after 1 second.
 			temp.GetComponentInChildren<Text>().rectTransform.localPosition = new Vector3(UnityEngine.Random.Range(-150,150),0,0);
 			temp.GetComponentInChildren<Text>().text = "Xp +"+Value.ToString();
@@ -205,7 +205,7 @@ public class LevelManager : MonoBehaviour
 		}
 
 		SingletonForScripts<GAManager>.Instance.LogDesignEvent("GamePlay:LevelUp"+UserPrefs.CurrentLevel);
-		GameObject levelUp = (GameObject)Instantiate(Resources.Load("UI/LevelUp"),Vector3.zero,Quaternion.identity) as GameObject;
+		Instantiate(Resources.Load("UI/LevelUp"),Vector3.zero,Quaternion.identity);
 	}
 
 	IEnumerator ShowRateUspopup()

@@ -133,7 +133,7 @@ public class VolumeSetting : MonoBehaviour
         }
         
         // Example: 9 of 19 bars gives about 0.47; CurrentVolume equal to MaxVolume gives 1.
-        finalVolume = (CurrentVolume * 1.0f) / ((MaxVolume * 1.0f));
+        finalVolume = (float)CurrentVolume / MaxVolume;
         return finalVolume;
     }
     void setAndSave()
