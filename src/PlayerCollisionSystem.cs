@@ -44,7 +44,7 @@ public class PlayerCollisionSystem : Photon.MonoBehaviour {
 
 		// With Photon, only the owning client reacts to triggers so remote copies don't drive this
 		// client's UI; without a PhotonView it always reacts.
-		if( (photonView) != null){
+		if(photonView != null){
 
 			if (photonView.isMine) {
 			
@@ -90,7 +90,7 @@ public class PlayerCollisionSystem : Photon.MonoBehaviour {
 				// Offline tutorial steps 5, 6, 4 and 2 light the indicator child of the Pee,
 				// Sleep, Eat and Drink buttons.
 				if (!UserPrefs.IsTutorialFinished && UserPrefs.CurrentTutorialNumber == 5 && GameManager.currentMode == GameManager.GameMode.OFFLINE) {
-					SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance ("Pee").transform.GetChild (0).gameObject.SetActive ((true));
+					SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance ("Pee").transform.GetChild (0).gameObject.SetActive (true);
 				}
 
 			}
@@ -104,7 +104,7 @@ public class PlayerCollisionSystem : Photon.MonoBehaviour {
 				if (!UserPrefs.IsTutorialFinished && UserPrefs.CurrentTutorialNumber == 6 && GameManager.currentMode == GameManager.GameMode.OFFLINE) {
 					// The tutorial's sleep step needs the button, as its eat step does.
 					SingletonForScripts<UIReferenceManager>.Instance.ShowButton("Sleep");
-					SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance ("Sleep").transform.GetChild (0).gameObject.SetActive ((true));
+					SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance ("Sleep").transform.GetChild (0).gameObject.SetActive (true);
 				}
 
 			}
@@ -113,12 +113,12 @@ public class PlayerCollisionSystem : Photon.MonoBehaviour {
 
                 if (!UserPrefs.IsTutorialFinished && UserPrefs.CurrentTutorialNumber == 4 && GameManager.currentMode == GameManager.GameMode.OFFLINE)
                 {
-                    SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance ("Eat").transform.GetChild (0).gameObject.SetActive ((true));
+                    SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance ("Eat").transform.GetChild (0).gameObject.SetActive (true);
 					SingletonForScripts<UIReferenceManager>.Instance.ShowButton ("Eat");
 					SingletonForScripts<UIReferenceManager>.Instance.ShowButton ("Store");
                 }
 				else{
-					SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance ("Eat").transform.GetChild (0).gameObject.SetActive ((false));
+					SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance ("Eat").transform.GetChild (0).gameObject.SetActive (false);
 				}
 
                 if (UserPrefs.IsTutorialFinished  || GameManager.currentMode == GameManager.GameMode.ONLINE)
@@ -208,7 +208,7 @@ public class PlayerCollisionSystem : Photon.MonoBehaviour {
 				canDrink = true;
 
 				if (!UserPrefs.IsTutorialFinished && UserPrefs.CurrentTutorialNumber == 2  && GameManager.currentMode == GameManager.GameMode.OFFLINE ) {
-					SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance ("Drink").transform.GetChild (0).gameObject.SetActive ((true));
+					SingletonForScripts<UIReferenceManager>.Instance.GetButtonReferance ("Drink").transform.GetChild (0).gameObject.SetActive (true);
 				}
 					
 				// Partners are frozen while the player swims and restarted at walk 0.3 on leaving
@@ -286,7 +286,7 @@ public class PlayerCollisionSystem : Photon.MonoBehaviour {
 	}
 	void OnTriggerExit(Collider other) {
 
-		if( (photonView) != null){
+		if(photonView != null){
 
 			if (photonView.isMine) {
 
@@ -439,7 +439,7 @@ public class PlayerCollisionSystem : Photon.MonoBehaviour {
 	//Photon
 	void OnTriggerStay(Collider other) {
 
-		if( (photonView) != null){
+		if(photonView != null){
 
 			if (photonView.isMine) {
 				

@@ -93,8 +93,7 @@ public class PopUp : MonoBehaviour {
 					
 					Destroy(gameObject);
 					SingletonForScripts<UIReferenceManager>.Instance.MainMenuReferance.SetActive(false);
-					Constants.CurrentPlayer.GetComponent<
-					Controller> ().ShowOnlineRevivePopup ();
+					Constants.CurrentPlayer.GetComponent<Controller> ().ShowOnlineRevivePopup ();
 				}else{
 					Destroy(gameObject);
 					SingletonForScripts<UIReferenceManager>.Instance.MainMenuReferance.SetActive(false);

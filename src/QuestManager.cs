@@ -98,7 +98,7 @@ public class QuestManager : SingletonForScripts<QuestManager>
 		// they do not end up inside the last field of a record.
 		if (!UserPrefs.FirstTimeGameRun)
 		{			
-			UserPrefs.QuestData=Resources.Load("Quest/Quest",typeof(TextAsset)).ToString().Replace("\n", string.Empty); ;			
+			UserPrefs.QuestData=Resources.Load("Quest/Quest",typeof(TextAsset)).ToString().Replace("\n", string.Empty);			
 			UserPrefs.SaveQuest();
 		}
 		ReadString();
@@ -400,22 +400,22 @@ public class QuestManager : SingletonForScripts<QuestManager>
 	public void EatQuestCheck(string name)
 	{
 		
-		foreach(EatType kill in EatObj)
+		foreach(EatType eat in EatObj)
 		{
-			if(kill.EatName.Contains(name))
+			if(eat.EatName.Contains(name))
 			{
-				kill.EatNumber -= 1;
-				if(kill.EatNumber<=0 && !kill.isQuestCompleted)
+				eat.EatNumber -= 1;
+				if(eat.EatNumber<=0 && !eat.isQuestCompleted)
 				{					
 					
 					// Eat quests give 2 gems, kill and task quests 1.
 					UserPrefs.Gems += 2;
-					kill.isQuestCompleted = true;
+					eat.isQuestCompleted = true;
 
 					SaveString();
 					if (elapsedTime > elapsedValue)
 					{
-						StartCoroutine(GetQuestCompletePrize(kill.Prize));
+						StartCoroutine(GetQuestCompletePrize(eat.Prize));
 					}
 					break;
 				}
@@ -500,9 +500,9 @@ public class QuestManager : SingletonForScripts<QuestManager>
 	{
 		// Uses the prize stored by the most recent coroutine, or 0 if none has run yet.
 		int Value=PrizeQuest;
-		var clone1 =
+		var popup =
 			(GameObject) Instantiate(Resources.Load("UI/Quest Complete"), Vector3.zero, Quaternion.identity);
-		clone1.GetComponent<PopUp>().Value = Value;
+		popup.GetComponent<PopUp>().Value = Value;
 		
 		SingletonForScripts<SoundManager>.Instance.playGameEffectSound("QuestComplete");
 		SingletonForScripts<GAManager>.Instance.LogDesignEvent("GamePlay:QuestCompleted "+UserPrefs.QuestCompleted);
