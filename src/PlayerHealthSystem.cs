@@ -104,7 +104,7 @@ public class PlayerHealthSystem : MonoBehaviour {
 		if (StatsOf.tag == "Player")
 		{
 			// Only the non-pride panel of the "Player" object feeds the top bar.
-			if(pride == false && !pride)
+			if(!pride)
 				transform.parent.parent.GetComponentInChildren<PlayerSelectionSystem>().SetTopStats(CurrentSpeed,MaxSpeed,CurrentHealth,MaxHealth,CurrentHunger ,MaxHunger,CurrentThirst,MaxThirst);
 		}
 		// Forces the top health bar empty once the controlled wolf's health is below 1.

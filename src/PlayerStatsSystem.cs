@@ -35,7 +35,7 @@ public class PlayerStatsSystem : Photon.MonoBehaviour {
 
 	public bool isHungry = false;
 
-	GameObject tempObj;
+	GameObject hudPanel;
 
 	public void Awake()
 	{
@@ -179,8 +179,6 @@ public class PlayerStatsSystem : Photon.MonoBehaviour {
 		{
 			if(Value > 0)
 				CurrentSpeedStamina -= Value;
-			else
-				CurrentSpeedStamina = CurrentSpeedStamina;
 		} 
 		else if (CurrentSpeedStamina <= 0f)
 		{
@@ -314,10 +312,10 @@ public class PlayerStatsSystem : Photon.MonoBehaviour {
 	{
 		// Moves this player's panel first among its siblings so the active player is listed on
 		// top.
-		if(gameObject.tag == "Player" && tempObj.transform.parent.childCount > 1)
+		if(gameObject.tag == "Player" && hudPanel.transform.parent.childCount > 1)
 		{
-			tempObj.transform.parent.SetSiblingIndex(0);
-			tempObj.transform.SetSiblingIndex (0);
+			hudPanel.transform.parent.SetSiblingIndex(0);
+			hudPanel.transform.SetSiblingIndex (0);
 		}
 	}
 
@@ -342,14 +340,14 @@ public class PlayerStatsSystem : Photon.MonoBehaviour {
 		if( GameObject.FindWithTag("InGameHud").transform.FindChild("PlayerStatsArea"))
 		{
 			if (!isCub)
-					tempObj = (GameObject)Instantiate (Resources.Load ("UIPrefabs/Player1"));
+					hudPanel = (GameObject)Instantiate (Resources.Load ("UIPrefabs/Player1"));
 			if (isCub)
-					tempObj = (GameObject)Instantiate (Resources.Load ("UIPrefabs/Cub"));
+					hudPanel = (GameObject)Instantiate (Resources.Load ("UIPrefabs/Cub"));
 
-			tempObj.transform.SetParent (GameObject.FindWithTag ("InGameHud").transform.FindChild ("PlayerStatsArea").transform);
-			tempObj.transform.localScale = new Vector3 (0.8f, 0.8f, 0.8f);
+			hudPanel.transform.SetParent (GameObject.FindWithTag ("InGameHud").transform.FindChild ("PlayerStatsArea").transform);
+			hudPanel.transform.localScale = new Vector3 (0.8f, 0.8f, 0.8f);
 			if (!isCub) {
-				PlayerStatsHandler = tempObj.GetComponent<PlayerHealthSystem> ();
+				PlayerStatsHandler = hudPanel.GetComponent<PlayerHealthSystem> ();
 				// Links the panel back to this member; the panel's Start needs StatsOf set.
 				PlayerStatsHandler.StatsOf = gameObject;
 			}

@@ -130,7 +130,6 @@ public class PlyerSaveData : MonoBehaviour
 		
 		if(UserPrefs.FirstTimeGameRun)//It must be the very first time Game start
 		{
-			PlayerRecord = new Hashtable ();
 			PlayerRecord = UserPrefs.PlayerRecord;
 			
 			// Only entry "1" is applied here; online play does not spawn partners.
@@ -280,7 +279,6 @@ public class PlyerSaveData : MonoBehaviour
 	//Loads data from user pref if player/s exist in there
 	public void LoadRecord()
 	{
-		PlayerRecord = new Hashtable ();
 		PlayerRecord = UserPrefs.PlayerRecord;
 		
 		for(int i = 0 ;i < PlayerRecord.Count;i++)
@@ -359,9 +357,9 @@ public class PlyerSaveData : MonoBehaviour
 		
 		Pride.Add(GameObject.FindWithTag("Player"));
 
-		GameObject[] temp = GameObject.FindGameObjectsWithTag("PlayerPartner");
+		GameObject[] partners = GameObject.FindGameObjectsWithTag("PlayerPartner");
 		
-		foreach(GameObject g in temp)
+		foreach(GameObject g in partners)
 			Pride.Add(g);
 	}
 }
