@@ -8,14 +8,13 @@ public class DestroyWithTime : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		// The method name reads "Deactive" but it destroys the object after time seconds.
-		Invoke("DeactiveObj", time);
+		Invoke("DestroyObj", time);
 		// After 0.8 seconds any Rigidbody stops being simulated, freezing the object where it
 		// landed.
 		Invoke("rigbodyKinematic", 0.8f);
 	}
 
-	void DeactiveObj()
+	void DestroyObj()
 	{
 
 		Destroy(gameObject);

@@ -176,9 +176,7 @@ public class MainMenu : MonoBehaviour {
                 }
                 else
                 {
-                    // Upper bound is exclusive, giving indexes 0–11 over the 12 names; adding
-                    // names to arrName needs this bound raised too.
-                    PhotonNetwork.playerName = arrName[Random.Range(0,12)];
+                    PhotonNetwork.playerName = arrName[Random.Range(0,arrName.Length)];
                 }
                 Debug.Log("Text"+userName.text);
                 SingletonForScripts<GAManager>.Instance.LogDesignEvent("MainMenu:Play");
